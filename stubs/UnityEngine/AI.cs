@@ -1,0 +1,48 @@
+// Stand-in for the engine's navigation: a NavMeshAgent walks straight toward its destination at
+// its speed each frame and stops within its stopping distance. There is no navigation mesh.
+namespace UnityEngine.AI
+{
+    public class NavMeshAgent : Behaviour, IFrameUpdated
+    {
+        Vector3 target;
+        public float speed = 3.5f;
+        public float angularSpeed = 120;
+        public float stoppingDistance;
+        public bool updateRotation = true;
+        public bool isStopped;
+        public bool hasPath { get; private set; }
+        public Vector3 velocity { get; private set; }
+        public bool isOnOffMeshLink => false;
+        public float remainingDistance => hasPath ? Vector3.Distance(transform.position, target) : 0;
+
+        public Vector3 destination { get => hasPath ? target : transform.position; set => SetDestination(value); }
+
+        public bool SetDestination(Vector3 target)
+        {
+            if (!enabled || !gameObject.activeInHierarchy)
+            {
+                Debug.LogError("\"SetDestination\" can only be called on an active agent that has been placed on a NavMesh.");
+                return false;
+            }
+            this.target = target;
+            hasPath = true;
+            return true;
+        }
+        public void ResetPath() { hasPath = false; velocity = Vector3.zero; }
+
+        void IFrameUpdated.FrameUpdate(float deltaTime)
+        {
+            if (!hasPath || isStopped) { velocity = Vector3.zero; return; }
+            Vector3 to = target - transform.position;
+            float dist = to.magnitude;
+            if (dist <= stoppingDistance || dist < 0.01f) { velocity = Vector3.zero; if (dist < 0.01f) hasPath = false; return; }
+            Vector3 dir = to / dist;
+            float step = Mathf.Min(speed * deltaTime, dist - stoppingDistance);
+            transform.position += dir * step;
+            velocity = dir * speed;
+            Vector3 flat = new Vector3(dir.x, 0, dir.z);
+            if (updateRotation && flat.sqrMagnitude > 1e-6f)
+                transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(flat), angularSpeed * deltaTime);
+        }
+    }
+}
