@@ -1,10 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using ControlFreak2;
-using Stores;
-using ControlFreak2.Internal;
 using UnityEngine.Advertisements;
-using AdmobAdLib;
 using CnControls;
 
 

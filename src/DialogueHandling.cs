@@ -1,6 +1,5 @@
 using Crosstales.RTVoice;
 using Crosstales.RTVoice.Demo;
-using Crosstales.RTVoice.Util;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -905,13 +905,13 @@ string SecondButtonLocalize()
     /// </summary>
     private void NumberOfChaper()
     {
-        if (Localize.curLanguage == "Arabic" || Localize.curLanguage == "English")
+        if (Localize.currentLanguage == "Arabic" || Localize.currentLanguage == "English")
         {
             if (Counter == 0)
             {
                 FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "1";
                 SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "1";
-                if (Localize.curLanguage == "Arabic")
+                if (Localize.currentLanguage == "Arabic")
                 {
                     print("ARABIC");
                     // For Arabic, the number string is passed through
@@ -926,7 +926,7 @@ string SecondButtonLocalize()
             {
                 FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "2";
                 SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "2";
-                if (Localize.curLanguage == "Arabic")
+                if (Localize.currentLanguage == "Arabic")
                 {
                     print("ARABIC");
                     SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = ArabicSupport.ArabicFixer.Fix(SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text, true, true);
@@ -937,7 +937,7 @@ string SecondButtonLocalize()
             {
                 FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "3";
                 SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "3";
-                if (Localize.curLanguage == "Arabic")
+                if (Localize.currentLanguage == "Arabic")
                 {
                     print("ARABIC");
                     SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = ArabicSupport.ArabicFixer.Fix(SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text, true, true);
@@ -948,7 +948,7 @@ string SecondButtonLocalize()
             {
                 FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "4";
                 SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "4";
-                if (Localize.curLanguage == "Arabic")
+                if (Localize.currentLanguage == "Arabic")
                 {
                     print("ARABIC");
                     SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = ArabicSupport.ArabicFixer.Fix(SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text, true, true);
@@ -959,7 +959,7 @@ string SecondButtonLocalize()
             {
                 FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "5";
                 SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "5";
-                if (Localize.curLanguage == "Arabic")
+                if (Localize.currentLanguage == "Arabic")
                 {
                     print("ARABIC");
                     SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = ArabicSupport.ArabicFixer.Fix(SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text, true, true);
@@ -970,7 +970,7 @@ string SecondButtonLocalize()
             {
                 FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "6";
                 SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "6";
-                if (Localize.curLanguage == "Arabic")
+                if (Localize.currentLanguage == "Arabic")
                 {
                     print("ARABIC");
                     SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = ArabicSupport.ArabicFixer.Fix(SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text, true, true);
@@ -981,7 +981,7 @@ string SecondButtonLocalize()
             {
                 FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "7";
                 SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "7";
-                if (Localize.curLanguage == "Arabic")
+                if (Localize.currentLanguage == "Arabic")
                 {
                     print("ARABIC");
                     SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = ArabicSupport.ArabicFixer.Fix(SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text, true, true);
@@ -992,7 +992,7 @@ string SecondButtonLocalize()
             {
                 FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "8";
                 SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "8";
-                if (Localize.curLanguage == "Arabic")
+                if (Localize.currentLanguage == "Arabic")
                 {
                     print("ARABIC");
                     SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = ArabicSupport.ArabicFixer.Fix(SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text, true, true);
@@ -1003,7 +1003,7 @@ string SecondButtonLocalize()
             {
                 FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "9";
                 SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "9";
-                if (Localize.curLanguage == "Arabic")
+                if (Localize.currentLanguage == "Arabic")
                 {
                     print("ARABIC");
                     SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = ArabicSupport.ArabicFixer.Fix(SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text, true, true);
@@ -1014,7 +1014,7 @@ string SecondButtonLocalize()
             {
                 FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "10";
                 SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "10";
-                if (Localize.curLanguage == "Arabic")
+                if (Localize.currentLanguage == "Arabic")
                 {
                     print("ARABIC");
                     SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = ArabicSupport.ArabicFixer.Fix(SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text, true, true);
@@ -1025,7 +1025,7 @@ string SecondButtonLocalize()
             {
                 FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "11";
                 SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "11";
-                if (Localize.curLanguage == "Arabic")
+                if (Localize.currentLanguage == "Arabic")
                 {
                     SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = ArabicSupport.ArabicFixer.Fix(SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text, true, true);
                     FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = ArabicSupport.ArabicFixer.Fix(FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text, true, true);
@@ -1035,7 +1035,7 @@ string SecondButtonLocalize()
             {
                 FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "12";
                 SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "12";
-                if (Localize.curLanguage == "Arabic")
+                if (Localize.currentLanguage == "Arabic")
                 {
                     SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = ArabicSupport.ArabicFixer.Fix(SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text, true, true);
                     FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = ArabicSupport.ArabicFixer.Fix(FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text, true, true);
@@ -1045,7 +1045,7 @@ string SecondButtonLocalize()
             {
                 FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "13";
                 SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "13";
-                if (Localize.curLanguage == "Arabic")
+                if (Localize.currentLanguage == "Arabic")
                 {
                     SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = ArabicSupport.ArabicFixer.Fix(SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text, true, true);
                     FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = ArabicSupport.ArabicFixer.Fix(FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text, true, true);
@@ -1055,7 +1055,7 @@ string SecondButtonLocalize()
             {
                 FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "14";
                 SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "14";
-                if (Localize.curLanguage == "Arabic")
+                if (Localize.currentLanguage == "Arabic")
                 {
                     SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = ArabicSupport.ArabicFixer.Fix(SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text, true, true);
                     FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = ArabicSupport.ArabicFixer.Fix(FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text, true, true);
@@ -1065,7 +1065,7 @@ string SecondButtonLocalize()
             {
                 FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "15";
                 SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "15";
-                if (Localize.curLanguage == "Arabic")
+                if (Localize.currentLanguage == "Arabic")
                 {
                     SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = ArabicSupport.ArabicFixer.Fix(SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text, true, true);
                     FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = ArabicSupport.ArabicFixer.Fix(FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text, true, true);
@@ -1075,7 +1075,7 @@ string SecondButtonLocalize()
             {
                 FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "16";
                 SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = "16";
-                if (Localize.curLanguage == "Arabic")
+                if (Localize.currentLanguage == "Arabic")
                 {
                     SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = ArabicSupport.ArabicFixer.Fix(SecondButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text, true, true);
                     FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text = ArabicSupport.ArabicFixer.Fix(FirstButton.transform.GetChild(2).transform.GetChild(0).GetComponent<Text>().text, true, true);

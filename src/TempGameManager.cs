@@ -1,13 +1,6 @@
 using UnityEngine;
-using RenderHeads.Media.AVProVideo;
-using VacuumShaders.TerrainToMesh;
 using UnityEngine.UI;
-using AdmobAdLib;
-using GoogleMobileAds.Api;
-using GoogleMobileAds.Common;
-using Advertisements;
 using UnityEngine.Advertisements;
-using Vuforia;
 
 /// <summary>
 /// Scene-level setup for the chosen level. Everything here runs from Awake, so it is done before
@@ -120,9 +113,9 @@ public class TempGameManager : MonoBehaviour
         // The static flag would otherwise keep true from a previous run of the scene.
         CutsceneOver = false;
 
-        // GetInt returns 0 for a missing key, so ads are shown until "RemoveAds" has been saved as
+        // GetInt returns 0 for a missing key, so ads are shown until "RemoveADDS" has been saved as
         // exactly 1.
-        if (PlayerPrefs.GetInt("RemoveAds") != 1)				//ads
+        if (PlayerPrefs.GetInt("RemoveADDS") != 1)				//ads
         {
             // This shows the interstitial that is already loaded, then requests the next one so it
             // is ready for a later scene load.

@@ -265,9 +265,9 @@ public class WeaponManager : MonoBehaviour
             IK_Handler_Player.Instance.RightShoulderIkHandler = newWeapon.IkHolderWithoutAim.transform.GetChild(0).gameObject;
             IK_Handler_Player.Instance.LeftShoulderIkHandler = newWeapon.IkHolderWithoutAim.transform.GetChild(1).gameObject;
             IK_Handler_Player.TargetWieghtInverse = true;
-            // The shoulder handlers are assigned before init() is called, so init sees the new
+            // The shoulder handlers are assigned before Init() is called, so Init sees the new
             // weapon's targets.
-            IK_Handler_Player.Instance.init();
+            IK_Handler_Player.Instance.Init();
 
 
         }

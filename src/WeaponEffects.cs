@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Shared weapon effects; ExplosionEffect places a copy of the explosion prefab.
+/// </summary>
+public class WeaponEffects : MonoBehaviour
+{
+    public static WeaponEffects Instance;
+    public GameObject Explosion;
+    public float explosionLifetime = 5;
+
+    public void Init()
+    {
+        Instance = this;
+    }
+
+    public void ExplosionEffect(Vector3 position)
+    {
+        Destroy(Instantiate(Explosion, position, Quaternion.identity), explosionLifetime);
+    }
+}
