@@ -1,5 +1,6 @@
 // Stand-in for the engine's navigation: a NavMeshAgent walks straight toward its destination at
-// its speed each frame and stops within its stopping distance. There is no navigation mesh.
+// its speed each frame, keeping its height, and stops within its stopping distance. There is no
+// navigation mesh.
 namespace UnityEngine.AI
 {
     public class NavMeshAgent : Behaviour, IFrameUpdated
@@ -13,7 +14,7 @@ namespace UnityEngine.AI
         public bool hasPath { get; private set; }
         public Vector3 velocity { get; private set; }
         public bool isOnOffMeshLink => false;
-        public float remainingDistance => hasPath ? Vector3.Distance(transform.position, target) : 0;
+        public float remainingDistance => hasPath ? Vector3.Distance(transform.position, new Vector3(target.x, transform.position.y, target.z)) : 0;
 
         public Vector3 destination { get => hasPath ? target : transform.position; set => SetDestination(value); }
 
@@ -34,6 +35,7 @@ namespace UnityEngine.AI
         {
             if (!hasPath || isStopped) { velocity = Vector3.zero; return; }
             Vector3 to = target - transform.position;
+            to.y = 0;
             float dist = to.magnitude;
             if (dist <= stoppingDistance || dist < 0.01f) { velocity = Vector3.zero; if (dist < 0.01f) hasPath = false; return; }
             Vector3 dir = to / dist;
