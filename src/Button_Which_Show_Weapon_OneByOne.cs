@@ -154,8 +154,7 @@ public class Button_Which_Show_Weapon_OneByOne : MonoBehaviour {
 			LockText.gameObject.SetActive(false);
 			CarSelectedIndex = 1;
 			Weapon2Active();
-			// The unlock keys checked here (3, 6, 8, 10) match SelectButton, but PreviousButton
-			// checks different keys and shows different text for the same slots.
+			// The unlock keys checked here (3, 6, 8, 10) match SelectButton and PreviousButton.
 			if (PlayerPrefs.GetInt("Level3Completed") != 1)
 			{
 				LockText.gameObject.SetActive(true);
@@ -264,10 +263,10 @@ public class Button_Which_Show_Weapon_OneByOne : MonoBehaviour {
 			LockText.gameObject.SetActive(false);
 			CarSelectedIndex = 1;
 			Weapon2Active();
-			if (PlayerPrefs.GetInt("Level2Completed") != 1)
+			if (PlayerPrefs.GetInt("Level3Completed") != 1)
 			{
 				LockText.gameObject.SetActive(true);
-				LockText.GetComponent<Text>().text = "UNLOCK AT LEVEL 3";
+				LockText.GetComponent<Text>().text = "UNLOCK AT LEVEL 4";
 			}
 			else
 			{
@@ -281,10 +280,10 @@ public class Button_Which_Show_Weapon_OneByOne : MonoBehaviour {
 			LockText.gameObject.SetActive(false);
 			CarSelectedIndex = 2;
 			Weapon3Active();
-			if (PlayerPrefs.GetInt("Level4Completed") != 1)
+			if (PlayerPrefs.GetInt("Level6Completed") != 1)
 			{
 				LockText.gameObject.SetActive(true);
-				LockText.GetComponent<Text>().text = "UNLOCK AT LEVEL 5";
+				LockText.GetComponent<Text>().text = "UNLOCK AT LEVEL 7";
 			}
 			else
 			{
@@ -298,10 +297,10 @@ public class Button_Which_Show_Weapon_OneByOne : MonoBehaviour {
 			LockText.gameObject.SetActive(false);
 			CarSelectedIndex = 3;
 			Weapon4Active();
-			if (PlayerPrefs.GetInt("Level6Completed") != 1)
+			if (PlayerPrefs.GetInt("Level8Completed") != 1)
 			{
 				LockText.gameObject.SetActive(true);
-				LockText.GetComponent<Text>().text = "UNLOCK AT LEVEL 7";
+				LockText.GetComponent<Text>().text = "UNLOCK AT LEVEL 9";
 			}
 			else
 			{
@@ -316,10 +315,10 @@ public class Button_Which_Show_Weapon_OneByOne : MonoBehaviour {
 			LockText.gameObject.SetActive(false);
 			CarSelectedIndex = 4;
 			Weapon5Active();
-			if (PlayerPrefs.GetInt("Level7Completed") != 1)
+			if (PlayerPrefs.GetInt("Level10Completed") != 1)
 			{
 				LockText.gameObject.SetActive(true);
-				LockText.GetComponent<Text>().text = "UNLOCK AT LEVEL 9";
+				LockText.GetComponent<Text>().text = "UNLOCK AT LEVEL 11";
 			}
 			else
 			{
@@ -332,10 +331,10 @@ public class Button_Which_Show_Weapon_OneByOne : MonoBehaviour {
 			LockText.gameObject.SetActive(false);
 			CarSelectedIndex = 5;
 			Weapon6Active();
-			if (PlayerPrefs.GetInt("Level8Completed") != 1)
+			if (PlayerPrefs.GetInt("Level13Completed") != 1)
 			{
 				LockText.gameObject.SetActive(true);
-				LockText.GetComponent<Text>().text = "UNLOCK AT LEVEL 10";
+				LockText.GetComponent<Text>().text = "UNLOCK AT LEVEL 14";
 			}
 			else
 			{
