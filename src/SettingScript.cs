@@ -78,12 +78,12 @@ public class SettingScript : MonoBehaviour {
 
         if (PlayerPrefs.GetInt("TwoShoot") == 1 || PlayerPrefs.GetInt("TwoShoot") == 0)
         {
-            MusicButton.GetComponent<Toggle>().isOn = false;
+            TwoShoot.GetComponent<Toggle>().isOn = false;
         }
 
         else
         {
-            MusicButton.GetComponent<Toggle>().isOn = true;
+            TwoShoot.GetComponent<Toggle>().isOn = true;
         }
         // Clears first after 1.5 seconds in case no toggle call arrived.
         Invoke("FirstFalse", 1.5f);

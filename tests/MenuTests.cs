@@ -207,7 +207,6 @@ public class MenuTests : EngineTest
     [Fact]
     public void WeaponChoiceShowsTheBestUnlockedWeaponCyclesAndSelectsOnlyUnlockedOnes()
     {
-        EngineHost.RegisterScene("Level", () => { });
         foreach (int level in new[] { 3, 5, 6, 8 }) PlayerPrefs.SetInt("Level" + level + "Completed", 1);
         OpenPanel(3);
         EngineHost.Run(0.5f);
