@@ -25,8 +25,9 @@ public class CanvasPanelHandler : MonoBehaviour
         {
             for (int i = 0; i < Panels.Length; i++)
             {
-                Panels[i].SetActive(i == number);
+                Panels[i].SetActive(false);
             }
+            Panels[number].SetActive(true);
         }
     }
 }
