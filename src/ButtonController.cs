@@ -162,13 +162,10 @@ public class ButtonController : MonoBehaviour {
     }
     public void AmmoPickup()
     {
-        // The index runs over AvailableWeapons, but the maximums are read from Weapons at the same
-        // index, so both lists must stay in the same order. Weapons needs at least as many entries
-        // as AvailableWeapons.
         for (int i = 0; i < WeaponManager.Instance.GetComponent<WeaponManager>().AvailableWeapons.Count; i++)
         {
-            int BulletInClip = WeaponManager.Instance.GetComponent<WeaponManager>().Weapons[i].weaponStats.maxBullets;
-            int TotalAmmo = WeaponManager.Instance.GetComponent<WeaponManager>().Weapons[i].maxAmmo;
+            int BulletInClip = WeaponManager.Instance.GetComponent<WeaponManager>().AvailableWeapons[i].weaponStats.maxBullets;
+            int TotalAmmo = WeaponManager.Instance.GetComponent<WeaponManager>().AvailableWeapons[i].maxAmmo;
             if (WeaponManager.Instance.GetComponent<WeaponManager>().AvailableWeapons[i].weaponID != "Bozoka")
             {
                 WeaponManager.Instance.GetComponent<WeaponManager>().AvailableWeapons[i].weaponStats.curBullets = BulletInClip;
@@ -570,6 +567,7 @@ public class ButtonController : MonoBehaviour {
             {
                 IK_Handler_Player.TwoHandedWeapon = true;
             }
+            IK_Handler_Player.TwoHandedWeapon = true;
             // Aim weight restarts from zero so the aiming IK blends in again after equipping.
             IK_Handler_Player.Instance.curAimWeight = 0;
             if (WeaponManager.Instance.newWeapon.twoHandedWeapon.weaponModel != null)
