@@ -9,16 +9,15 @@ public class WeaponTests : EngineTest
     LevelRig rig;
     FireButton fire;
 
-    /// <summary>The level with the weapon chosen in the menu, started, and the fire button pressed
-    /// for the given seconds.</summary>
-    LevelRig Level(int chosen)
+    /// <summary>The level laid out with the weapon chosen in the menu and an on-screen fire button.</summary>
+    void Level(int chosen)
     {
         PlayerPrefs.SetInt("WeaponSelectedIndex", chosen);
         rig = new LevelRig();
         fire = new GameObject("FireButton").AddComponent<FireButton>();
-        return rig;
     }
 
+    /// <summary>Holds the fire button for the given seconds.</summary>
     void Fire(float seconds)
     {
         fire.OnPointerDown(null);
@@ -34,6 +33,7 @@ public class WeaponTests : EngineTest
     public void ChosenWeaponShootsAtItsRateKillsTheEnemyAndKeepsTheHudTrue()
     {
         Level(1);
+        // Raised to meet the ray from the rig's muzzle, 1.4 above the player's centre.
         GameObject enemy = LevelRig.Enemy("Enemy", new Vector3(0.3f, 1.5f, 10));
         EngineHost.Step(2);
         Assert.Equal(new[] { "Colt", "Thompson" }, rig.Weapons.AvailableWeapons.Select(w => w.weaponID));
@@ -64,6 +64,7 @@ public class WeaponTests : EngineTest
     [Fact]
     public void EmptiedMagazineReloadsFromCarriedAmmoAndWatchingAnAdRefillsToTheWeaponsOwnMaxima()
     {
+        // A third weapon chosen: AvailableWeapons holds Colt and M14, Weapons holds Colt, Thompson, M14.
         Level(2);
         rig.Weapons.Weapons.Add(rig.Weapon("M14", 5, 5, 0.1f, true));
         EngineHost.Step(2);
@@ -90,6 +91,7 @@ public class WeaponTests : EngineTest
     {
         Level(0);
         rig.Weapons.Weapons.Add(rig.Weapon("Bozoka", 1, 1, 1, true));
+        // Laid out beyond the sight triggers under the player; moved onto the player later.
         GameObject pickup = Pickup("BozokaPickup", new Vector3(0, 1, 40));
         pickup.AddComponent<EquibWeapon>().WeaponIndex = 2;
         GameObject ammo = Pickup("AmmoBox", new Vector3(0, 1, -40));
