@@ -294,7 +294,8 @@ namespace UnityEngine
             for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
                 found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length <= 1);
+                    .Where(m => m.Name == name && m.GetParameters().Length <= 1)
+                    .OrderBy(m => m.GetParameters().Length).FirstOrDefault(); // Invoke takes the overload without parameters
                 if (found != null) break;
             }
             methodCache[(type, name)] = found;
