@@ -41,6 +41,9 @@ public class DialogueTests : EngineTest
         dialogue.Text = new string[lines];
         hud = Obj("Hud");
         Add<CanvasGroup>(miniMap = Obj("MiniMapCanvas2D"));
+        // The dog button comes first: the last Next reads its Image just after showing the first
+        // listed object again, and while the dog has no target DogSigth hides it every frame (an
+        // inactive object's GetComponentInChildren finds nothing).
         dialogue.ObjectWhichYouWantToDisable = new[] { rig.DogSight.DogAttackButton, hud, miniMap };
 
         var positions = Add<CameraPositioningAccordingToDialogue>(dialogue.CameraObjPos = Obj("DialogueCameraSpots"));
@@ -147,9 +150,10 @@ public class DialogueTests : EngineTest
             fire.gameObject, b.TwoGunButtonObj, b.JumpButtonObj, Obj("Switch", b.gameObject), rig.DogSight.DogAttackButton,
             b.TimeButtonObj, b.RunButtonObj, b.GetUpButtonObj, b.ZoomButtonObj };
         string[] states = { "MoveTheJoystick", "PointingHand", "FireButtonScalling", "SecondGunScalling", "FireButtonScalling" };
-        foreach (GameObject o in tutorial.TutorialObjs)
+        for (int i = 0; i < 11; i++)
         {
-            Add<Animator>(o).AddState(System.Array.IndexOf(tutorial.TutorialObjs, o) < 5 ? states[System.Array.IndexOf(tutorial.TutorialObjs, o)] : "Idle");
+            GameObject o = tutorial.TutorialObjs[i];
+            Add<Animator>(o).AddState(i < 5 ? states[i] : "Idle");
             if (!o.GetComponent<Button>()) { Add<Image>(o); Add<Button>(o); }
         }
         tutorial.EnemyForDogAttack = LevelRig.Enemy("Guard", Vector3.zero);
