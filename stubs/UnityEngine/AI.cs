@@ -16,7 +16,8 @@ namespace UnityEngine.AI
         public bool isOnOffMeshLink => false;
         public float remainingDistance => hasPath ? Vector3.Distance(transform.position, new Vector3(target.x, transform.position.y, target.z)) : 0;
 
-        public Vector3 destination { get => hasPath ? target : transform.position; set => SetDestination(value); }
+        /// <summary>As the engine reports it: on the surface the agent walks on (its own height).</summary>
+        public Vector3 destination { get => hasPath ? new Vector3(target.x, transform.position.y, target.z) : transform.position; set => SetDestination(value); }
 
         public bool SetDestination(Vector3 target)
         {
@@ -39,9 +40,11 @@ namespace UnityEngine.AI
             float dist = to.magnitude;
             if (dist <= stoppingDistance || dist < 0.01f) { velocity = Vector3.zero; if (dist < 0.01f) hasPath = false; return; }
             Vector3 dir = to / dist;
-            float step = Mathf.Min(speed * deltaTime, dist - stoppingDistance);
-            transform.position += dir * step;
-            velocity = dir * speed;
+            float step = speed * deltaTime;
+            // Arriving, it stops just inside its stopping distance, at rest, as the engine's agent does.
+            bool arrives = step >= dist - stoppingDistance;
+            transform.position += dir * (arrives ? dist - stoppingDistance * 0.999f : step);
+            velocity = arrives ? Vector3.zero : dir * speed;
             Vector3 flat = new Vector3(dir.x, 0, dir.z);
             if (updateRotation && flat.sqrMagnitude > 1e-6f)
                 transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(flat), angularSpeed * deltaTime);
