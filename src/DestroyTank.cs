@@ -10,7 +10,7 @@ public class DestroyTank : MonoBehaviour
 
     public void DestroyedTank()
     {
-        // Detached so that hiding or destroying the tank leaves the wreck in place.
+        // Detached so that destroying the tank leaves the wreck in place.
         DestroyBody.transform.parent = null;
         DestroyBody.SetActive(true);
         if (Fire)
@@ -18,6 +18,8 @@ public class DestroyTank : MonoBehaviour
             Fire.transform.parent = null;
             Fire.SetActive(true);
         }
-        gameObject.SetActive(false);
+        // Removed at the end of the frame: the callers still reach its children (the gun's
+        // turret, a gunner's ragdoll) right after this call.
+        Destroy(gameObject);
     }
 }
