@@ -1,0 +1,49 @@
+using UnityEngine;
+using UnityEngine.AI;
+using Xunit;
+
+public class EnemyTests : CombatTest
+{
+    [Fact]
+    public void EnemyAlertedByARocketBlastChasesThePlayerAndItsShotsLowerHisHealthBar()
+    {
+        PlayerPrefs.SetInt("DifficultyLevel", 1);
+        var rig = new LevelRig();
+        FireButton fire = Bazooka(rig);
+        Soldier("Victim", new Vector3(0, 1, 20));
+        GameObject enemy = Soldier("Enemy", new Vector3(8, 1, 48));
+        EngineHost.Step(3);
+
+        Fire(fire);
+        EngineHost.Run(3);
+
+        Assert.Equal(Stats(rig.Player), enemy.GetComponent<EnemyAI>().target);
+        Assert.True(enemy.transform.position.z < 40);
+        Assert.Contains(EngineHost.Played, s => s.clip.name == "EnemyGun" && s.source.gameObject == enemy);
+        float lost = 1 - rig.Health.HealthBar.fillAmount;
+        Assert.True(lost > 0);
+        Assert.Equal((float)System.Math.Round(lost / 0.04f) * 0.04f, lost, 3);   // 0.02 a hit, times 2 on medium
+    }
+
+    [Fact]
+    public void EnemiesInANoiseWalkToItButOnlyWithinTheActiveRangeOfThePlayer()
+    {
+        var rig = new LevelRig();
+        GameObject noise = Obj("Noise");
+        noise.transform.position = new Vector3(0, 0, 85);
+        noise.AddComponent<SphereCollider>().isTrigger = true;
+        noise.GetComponent<SphereCollider>().radius = 20;
+        var poi = noise.AddComponent<PointOfInterest>();
+        GameObject near = Soldier("Near", new Vector3(0, 1, 70));
+        GameObject far = Soldier("Far", new Vector3(0, 1, 100));
+        EngineHost.Step(3);
+
+        poi.createPointOfInterest = true;
+        EngineHost.Run(2);
+
+        Assert.True(Stats(near).alert && Stats(far).alert);
+        Assert.True(near.transform.position.z > 75);
+        Assert.Equal(100, far.transform.position.z);
+        Assert.Null(near.GetComponent<EnemyAI>().target);
+    }
+}
