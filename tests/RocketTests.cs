@@ -17,7 +17,9 @@ public class RocketTests : CombatTest
         EngineHost.Step(3);
 
         Fire(fire);
-        Assert.Equal(1, Rockets());
+        var rocket = (RocketLauncher)Object.FindObjectsOfType(typeof(RocketLauncher))[0];
+        Vector3 crosshair = Camera.main.ViewportToWorldPoint(new Vector3(0.5f, 0.5f, 100));
+        Assert.True(Vector3.Angle(rocket.transform.forward, crosshair - rocket.transform.position) < 1);
         Assert.False(rig.Shooting.RPGModel.activeSelf);
         EngineHost.Run(1);
 
