@@ -9,6 +9,13 @@ public class WeaponEffects : MonoBehaviour
     public GameObject Explosion;
     public float explosionLifetime = 5;
 
+    void Awake()
+    {
+        // The tank levels have no OptimizeCode to call Init, yet their shells (RocketLauncher)
+        // blast through Instance.
+        Instance = this;
+    }
+
     public void Init()
     {
         Instance = this;

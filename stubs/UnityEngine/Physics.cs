@@ -140,9 +140,9 @@ namespace UnityEngine
         public Collider collider;
     }
 
-    /// <summary>A wheel: a ray down of radius plus suspension length finds the ground; motor torque
-    /// pushes its body along the wheel's forward, brake torque slows it, and rpm follows the
-    /// body's speed.</summary>
+    /// <summary>A wheel: a ray down of radius plus suspension length finds the ground; the
+    /// suspension holds the body at the spring's rest (half the travel); motor torque pushes its
+    /// body along the wheel's forward, brake torque slows it, and rpm follows the body's speed.</summary>
     public class WheelCollider : Collider
     {
         public float radius = 0.5f;
@@ -156,11 +156,11 @@ namespace UnityEngine
 
         public bool GetGroundHit(out WheelHit hit) { hit = lastHit; return grounded; }
 
-        internal void Simulate(float dt)
+        internal void Simulate(float dt, List<Collider> colliders)
         {
             Rigidbody body = attachedRigidbody;
             Vector3 up = body != null ? body.transform.up : transform.up;
-            grounded = Physics.CastIgnoring(transform.position, -up, radius + suspensionDistance, body, out RaycastHit hit);
+            grounded = Physics.CastIgnoring(transform.position, -up, radius + suspensionDistance, body, out RaycastHit hit, colliders);
             lastHit = new WheelHit { point = hit.point, normal = hit.normal, collider = hit.collider };
             if (body == null) { rpm = 0; return; }
             Vector3 forward = Quaternion.AngleAxis(steerAngle, up) * body.transform.forward;
@@ -169,6 +169,8 @@ namespace UnityEngine
             {
                 float vUp = Vector3.Dot(body.velocity, up);
                 if (vUp < 0) body.velocity -= up * vUp;
+                float rest = radius + suspensionDistance * 0.5f;
+                if (hit.distance < rest) body.transform.position += up * (rest - hit.distance);
                 float m = body.mass > 0 ? body.mass : 1;
                 body.velocity += forward * (motorTorque / radius / m * dt);
                 float brake = brakeTorque / radius / m * dt;
@@ -238,11 +240,11 @@ namespace UnityEngine
             return hits.OrderBy(h => h.distance).ToArray();
         }
 
-        internal static bool CastIgnoring(Vector3 origin, Vector3 dir, float maxDistance, Rigidbody ignore, out RaycastHit hit)
+        internal static bool CastIgnoring(Vector3 origin, Vector3 dir, float maxDistance, Rigidbody ignore, out RaycastHit hit, List<Collider> colliders = null)
         {
             hit = default;
             float best = float.MaxValue;
-            foreach (Collider c in Colliders())
+            foreach (Collider c in colliders ?? Colliders())
             {
                 if (c.isTrigger || (ignore != null && c.attachedRigidbody == ignore)) continue;
                 if (RayShape(c.WorldShape(), origin, dir.normalized, out float t, out Vector3 n) && t <= maxDistance && t < best)
@@ -266,9 +268,10 @@ namespace UnityEngine
         {
             var bodies = EngineHost.ActiveComponents().OfType<Rigidbody>().ToList();
             foreach (Rigidbody rb in bodies) rb.Integrate(dt);
-            foreach (WheelCollider w in Colliders(true).OfType<WheelCollider>().ToList()) w.Simulate(dt);
+            List<Collider> withWheels = Colliders(true).ToList();
+            List<Collider> all = withWheels.Where(c => !(c is WheelCollider)).ToList();
+            foreach (WheelCollider w in withWheels.OfType<WheelCollider>()) w.Simulate(dt, all);
 
-            List<Collider> all = Colliders().ToList();
             var now = new Dictionary<(Collider, Collider), bool>();
             for (int i = 0; i < all.Count; i++)
                 for (int j = i + 1; j < all.Count; j++)
