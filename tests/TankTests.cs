@@ -52,13 +52,16 @@ public class TankTests : EngineTest
         Assert.True(Speed() > 1);
         EngineHost.Run(5);
         Assert.True(Speed() < -1);
+        Assert.Equal(0, gun.RecoilForce);
 
-        // One axis alone does not drive: the tank brakes fully and idles once stopped.
+        // One axis alone does not drive: the tank brakes fully, idles once stopped and its gun
+        // recoils again.
         Drive(-1, 0);
         EngineHost.Step(2);
         Assert.Equal(2 * tank.maxAccel, tank.rightChainCollider[0].brakeTorque);
         EngineHost.Run(4);
         Assert.True(Playing(a => a.IdleEngine));
+        Assert.Equal(gun.TempRecoilForce, gun.RecoilForce);
     }
 
     [Fact]
