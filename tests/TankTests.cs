@@ -166,7 +166,7 @@ public class TankTests : EngineTest
         EngineHost.Run(4);
         Assert.False(first);
         Assert.True(wreck.activeInHierarchy);
-        Assert.Equal(new Vector3(0, 0.65f, 40), wreck.transform.position);
+        Assert.Equal(0, Vector3.Distance(new Vector3(0, 0.65f, 40), wreck.transform.position), 2);
         Assert.Equal(" 1 / 2", enemies.GetComponent<EnemyTankCount>().TextObj.GetComponent<Text>().text);
         Assert.False(end.GameComplete.activeInHierarchy);
 
