@@ -124,7 +124,7 @@ public class TankTests : EngineTest
         EngineHost.Run(2.5f);
         Assert.Equal(1, path.currentPathObj);
         Assert.True(enemy.transform.position.z < 95);
-        while (Vector3.Distance(enemy.transform.position, target.transform.position) > 71) EngineHost.Step();
+        for (int i = 0; i < 500 && Vector3.Distance(enemy.transform.position, target.transform.position) > 71; i++) EngineHost.Step();
         Assert.True(path.enabled);
 
         EngineHost.Run(4);
