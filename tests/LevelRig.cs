@@ -103,7 +103,8 @@ public class LevelRig
         Shooting.RPGModel = Child("RPGModel", Player);
         Shooting.Rocket = EngineHost.Prefab("Rocket");
 
-        // The dog, its sight (a trigger under the player, facing where the player faces).
+        // The dog, its sight (a trigger under the player, facing where the player faces). The sight
+        // triggers have kinematic bodies of their own, so their contacts stay theirs.
         Dog = new GameObject("Dog");
         Dog.transform.position = new Vector3(1, 0, -2);
         Dog.AddComponent<NavMeshAgent>().stoppingDistance = 2;
@@ -115,8 +116,9 @@ public class LevelRig
         DogScript = Dog.AddComponent<DogScript>();
         DogScript.Player = Player;
         DogScript.PlayerBack = Child("PlayerBack", Player);
-        DogScript.PlayerBack.transform.localPosition = new Vector3(0, 0, -1.5f);
+        DogScript.PlayerBack.transform.localPosition = new Vector3(0, 0, -3);
         DogSightObj = Child("DogSight", Player);
+        DogSightObj.AddComponent<Rigidbody>().isKinematic = true;
         DogSightObj.AddComponent<SphereCollider>().isTrigger = true;
         DogSightObj.GetComponent<SphereCollider>().radius = 15;
         DogSight = DogSightObj.AddComponent<DogSigth>();
@@ -130,6 +132,7 @@ public class LevelRig
 
         // Auto-aim: a trigger under the player, switched off at Start until a jump turns it on.
         AutoTarget = Child("AutoTarget", Player);
+        AutoTarget.AddComponent<Rigidbody>().isKinematic = true;
         AutoTarget.AddComponent<SphereCollider>().isTrigger = true;
         AutoTarget.GetComponent<SphereCollider>().radius = 20;
         Sight = AutoTarget.AddComponent<PlayerAutoTargetSight>();

@@ -293,13 +293,16 @@ namespace UnityEngine
                 bool existed = contacts.ContainsKey(pair.Key);
                 SendPair(pair.Key.Item1, pair.Key.Item2, pair.Value, existed ? "Stay" : "Enter");
             }
+            // As in the engine, a contact that ends because a collider was disabled, deactivated or
+            // destroyed sends no exit message.
             foreach (var pair in contacts.ToList())
-                if (!now.ContainsKey(pair.Key)) SendPair(pair.Key.Item1, pair.Key.Item2, pair.Value, "Exit");
+                if (!now.ContainsKey(pair.Key) && Live(pair.Key.Item1) && Live(pair.Key.Item2)) SendPair(pair.Key.Item1, pair.Key.Item2, pair.Value, "Exit");
             contacts.Clear();
             foreach (var pair in now) contacts[pair.Key] = pair.Value;
         }
 
         internal static void ResetContacts() => contacts.Clear();
+        static bool Live(Collider c) => !c.destroyed && c.enabled && c.gameObject.activeInHierarchy;
 
         static void Resolve(Rigidbody ra, bool dynA, Rigidbody rb, bool dynB, Vector3 n, float depth)
         {
