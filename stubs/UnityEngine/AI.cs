@@ -9,12 +9,9 @@ namespace UnityEngine.AI
         public float speed = 3.5f;
         public float angularSpeed = 120;
         public float stoppingDistance;
-        public bool updateRotation = true;
-        public bool isStopped;
         public bool hasPath { get; private set; }
         public Vector3 velocity { get; private set; }
         public bool isOnOffMeshLink => false;
-        public float remainingDistance => hasPath ? Vector3.Distance(transform.position, new Vector3(target.x, transform.position.y, target.z)) : 0;
 
         /// <summary>As the engine reports it: on the surface the agent walks on (its own height).</summary>
         public Vector3 destination { get => hasPath ? new Vector3(target.x, transform.position.y, target.z) : transform.position; set => SetDestination(value); }
@@ -30,11 +27,10 @@ namespace UnityEngine.AI
             hasPath = true;
             return true;
         }
-        public void ResetPath() { hasPath = false; velocity = Vector3.zero; }
 
         void IFrameUpdated.FrameUpdate(float deltaTime)
         {
-            if (!hasPath || isStopped) { velocity = Vector3.zero; return; }
+            if (!hasPath) { velocity = Vector3.zero; return; }
             Vector3 to = target - transform.position;
             to.y = 0;
             float dist = to.magnitude;
@@ -46,7 +42,7 @@ namespace UnityEngine.AI
             transform.position += dir * (arrives ? dist - stoppingDistance * 0.999f : step);
             velocity = arrives ? Vector3.zero : dir * speed;
             Vector3 flat = new Vector3(dir.x, 0, dir.z);
-            if (updateRotation && flat.sqrMagnitude > 1e-6f)
+            if (flat.sqrMagnitude > 1e-6f)
                 transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(flat), angularSpeed * deltaTime);
         }
     }

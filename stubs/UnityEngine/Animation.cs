@@ -25,7 +25,6 @@ namespace UnityEngine
     public class StateMachineBehaviour : ScriptableObject
     {
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 
@@ -38,7 +37,6 @@ namespace UnityEngine
 
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         readonly HashSet<string> triggers = new HashSet<string>();
         readonly Dictionary<int, float> layerWeights = new Dictionary<int, float>();
         readonly List<State> states = new List<State>();
@@ -48,7 +46,6 @@ namespace UnityEngine
 
         public float speed = 1;
         public Avatar avatar;
-        public bool applyRootMotion;
 
         /// <summary>Host side: lays out a state of a layer. The first state of a layer is its
         /// default; a state with a length returns to the default when it ends.</summary>
@@ -68,18 +65,12 @@ namespace UnityEngine
             float cur = GetFloat(name);
             floats[name] = dampTime <= 0 ? value : cur + (value - cur) * Mathf.Clamp01(deltaTime / dampTime);
         }
-        public int GetInteger(string name) => ints.TryGetValue(name, out int v) ? v : 0;
-        public void SetInteger(string name, int value) => ints[name] = value;
         public void SetTrigger(string name) => triggers.Add(name);
-        public void ResetTrigger(string name) => triggers.Remove(name);
-        public bool IsTriggerSet(string name) => triggers.Contains(name);
 
-        // Inverse kinematics goals are kept (nothing is posed) so that a caller can read them.
+        // Inverse kinematics goals are kept; nothing is posed.
         readonly Dictionary<string, object> ik = new Dictionary<string, object>();
         public void SetIKPosition(AvatarIKGoal goal, Vector3 position) => ik["p" + goal] = position;
-        public Vector3 GetIKPosition(AvatarIKGoal goal) => ik.TryGetValue("p" + goal, out object v) ? (Vector3)v : Vector3.zero;
         public void SetIKPositionWeight(AvatarIKGoal goal, float value) => ik["pw" + goal] = value;
-        public float GetIKPositionWeight(AvatarIKGoal goal) => ik.TryGetValue("pw" + goal, out object v) ? (float)v : 0;
         public void SetIKRotation(AvatarIKGoal goal, Quaternion rotation) => ik["r" + goal] = rotation;
         public void SetIKRotationWeight(AvatarIKGoal goal, float value) => ik["rw" + goal] = value;
         public void SetIKHintPosition(AvatarIKHint hint, Vector3 position) => ik["h" + hint] = position;
@@ -128,8 +119,6 @@ namespace UnityEngine
             {
                 State s = current[layer];
                 stateTime[layer] += deltaTime * speed;
-                if (s.behaviours != null)
-                    foreach (StateMachineBehaviour b in s.behaviours) b.OnStateUpdate(this, GetCurrentAnimatorStateInfo(layer), layer);
                 if (s.length > 0 && stateTime[layer] >= s.length)
                 {
                     State first = states.Find(x => x.layer == layer);

@@ -22,7 +22,6 @@ namespace UnityEngine
         public float volume = 1;
         public float pitch = 1;
         public bool loop;
-        public bool mute;
         float playedFor;
         public bool isPlaying { get; private set; }
 

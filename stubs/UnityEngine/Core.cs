@@ -16,20 +16,18 @@ namespace UnityEngine
         public static float timeScale = 1;
         public static float fixedDeltaTime = 0.02f;
         public static float deltaTime => inFixedStep ? fixedDeltaTime : frameDelta;
-        public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static int frameCount { get; private set; }
 
         internal static void BeginFrame(float realSeconds)
         {
             frameCount++;
-            unscaledDeltaTime = realSeconds;
             frameDelta = realSeconds * timeScale;
             time += frameDelta;
         }
         internal static void ResetClock()
         {
-            frameDelta = 0; unscaledDeltaTime = 0; time = 0; frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f; inFixedStep = false;
+            frameDelta = 0; time = 0; frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f; inFixedStep = false;
         }
     }
 
@@ -49,7 +47,6 @@ namespace UnityEngine
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         public static Vector3 mousePosition { get; internal set; }
 
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key) && !lastKeys.Contains(key);
         public static bool GetKeyUp(KeyCode key) => !keys.Contains(key) && lastKeys.Contains(key);
         public static bool GetMouseButton(int button) => buttons.Contains(button);
@@ -82,10 +79,7 @@ namespace UnityEngine
         public static CursorLockMode lockState;
     }
 
-    public class AsyncOperation
-    {
-        public bool isDone => true;
-    }
+    public class AsyncOperation { }
 
     public static class Application
     {
@@ -214,12 +208,11 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
     }
 
     public static class SceneManager
     {
-        public static Scene GetActiveScene() => new Scene { name = EngineHost.activeScene, buildIndex = EngineHost.ActiveSceneIndex };
+        public static Scene GetActiveScene() => new Scene { name = EngineHost.activeScene };
         public static void LoadScene(string sceneName) => EngineHost.RequestScene(sceneName);
         public static void LoadScene(int sceneBuildIndex) => EngineHost.RequestScene(sceneBuildIndex);
         public static AsyncOperation LoadSceneAsync(string sceneName) { EngineHost.RequestScene(sceneName); return new AsyncOperation(); }

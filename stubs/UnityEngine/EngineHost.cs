@@ -159,7 +159,6 @@ namespace UnityEngine
             else Debug.LogError("Scene with build index " + index + " couldn't be loaded because it has not been added to the build settings");
         }
         static int SceneIndex(string name) => scenes.FindIndex(s => s.Key == name);
-        internal static int ActiveSceneIndex => SceneIndex(activeScene);
 
         // ---------- input ----------
 
@@ -350,8 +349,6 @@ namespace UnityEngine
             invokes.Add(new Invocation { target = target, method = method, time = Time.time + Math.Max(0, time), repeat = repeat });
         internal static void CancelInvoke(MonoBehaviour target, string method) =>
             invokes.RemoveAll(i => i.target == (object)target && (method == null || i.method == method));
-        internal static bool IsInvoking(MonoBehaviour target, string method) =>
-            invokes.Any(i => i.target == (object)target && i.method == method);
 
         static void RunInvokes()
         {

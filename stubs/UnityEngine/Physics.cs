@@ -14,12 +14,7 @@ namespace UnityEngine
 
     public struct JointLimits { public float min, max; }
 
-    public class HingeJoint : Component
-    {
-        public Rigidbody connectedBody;
-        public JointLimits limits;
-        public bool useLimits;
-    }
+    public class HingeJoint : Component { }
 
     public class Rigidbody : Component
     {
@@ -200,7 +195,6 @@ namespace UnityEngine
         public Rigidbody rigidbody => collider.attachedRigidbody;
         public Transform transform => rigidbody != null ? rigidbody.transform : collider.transform;
         public GameObject gameObject => transform.gameObject;
-        public Vector3 relativeVelocity { get; internal set; }
     }
 
     public static class Physics

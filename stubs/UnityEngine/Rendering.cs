@@ -31,7 +31,6 @@ namespace UnityEngine
         readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
         public Shader shader { get; }
         public Material(Shader shader) { this.shader = shader; name = shader?.name; }
-        public Material(Material source) { shader = source.shader; name = source.name; offsets = new Dictionary<string, Vector2>(source.offsets); }
         public void SetTextureOffset(string name, Vector2 value) => offsets[name] = value;
         public Vector2 GetTextureOffset(string name) => offsets.TryGetValue(name, out Vector2 v) ? v : Vector2.zero;
     }
@@ -39,20 +38,16 @@ namespace UnityEngine
     public class Renderer : Behaviour
     {
         Material instance;
-        public Material sharedMaterial;
-        /// <summary>The renderer's own copy of its shared material, made on first use.</summary>
+        /// <summary>The renderer's own material, made on first use.</summary>
         public Material material
         {
-            get => instance ?? (instance = sharedMaterial != null ? new Material(sharedMaterial) : new Material(Shader.Find("Standard")));
+            get => instance ?? (instance = new Material(Shader.Find("Standard")));
             set => instance = value;
         }
     }
     public class MeshRenderer : Renderer { }
 
-    public class Light : Behaviour
-    {
-        public float intensity = 1;
-    }
+    public class Light : Behaviour { }
 
     public class ParticleSystem : Component
     {

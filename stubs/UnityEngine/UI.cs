@@ -12,7 +12,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
         public void Invoke() { foreach (UnityAction c in calls.ToArray()) c(); }
     }
 
@@ -20,7 +19,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> c in calls.ToArray()) c(arg0); }
     }
 }
@@ -56,19 +54,12 @@ namespace UnityEngine.UI
 
     public struct ColorBlock
     {
-        public Color normalColor, highlightedColor, pressedColor, disabledColor;
-        public float colorMultiplier, fadeDuration;
-        public static ColorBlock defaultColorBlock => new ColorBlock
-        {
-            normalColor = Color.white, highlightedColor = new Color(0.96f, 0.96f, 0.96f), pressedColor = new Color(0.78f, 0.78f, 0.78f),
-            disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f), colorMultiplier = 1, fadeDuration = 0.1f
-        };
+        public Color normalColor;
     }
 
     public class Selectable : Behaviour
     {
-        public ColorBlock colors = ColorBlock.defaultColorBlock;
-        public bool interactable = true;
+        public ColorBlock colors = new ColorBlock { normalColor = Color.white };
     }
 
     public class Button : Selectable
@@ -92,15 +83,8 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public class SliderEvent : UnityEvent<float> { }
-        public SliderEvent onValueChanged = new SliderEvent();
-        public float minValue, maxValue = 1;
         float v;
-        public float value
-        {
-            get => v;
-            set { float c = Mathf.Clamp(value, minValue, maxValue); if (c == v) return; v = c; onValueChanged.Invoke(c); }
-        }
+        public float value { get => v; set => v = Mathf.Clamp01(value); }
     }
 
     public class GraphicRaycaster : Behaviour { }
@@ -113,6 +97,5 @@ namespace UnityEngine
         float a = 1;
         public float alpha { get => a; set => a = Mathf.Clamp01(value); }
         public bool interactable = true;
-        public bool blocksRaycasts = true;
     }
 }
