@@ -4,7 +4,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Fires the current weapon while StateManager.Shoot is set, at its fire rate: a ray from the
 /// bullet spawn point damages the enemy it hits, with muzzle flash, light, sound and casing (and
-/// the left gun too when two pistols are held). Bullets are written back to the weapon so the HUD
+/// the left gun too when two pistols are held); enemies within earshot hear it. Bullets are written back to the weapon so the HUD
 /// stays true; an empty magazine reloads from carried ammo. WeaponManager fills the fields on every
 /// switch.
 /// </summary>
@@ -14,6 +14,8 @@ public class HandleShooting : MonoBehaviour
 
     public GameObject RPGModel;
     public GameObject Rocket;
+    /// <summary>The trigger around the player within which shots are heard.</summary>
+    public PointOfInterest GunNoise;
     public float reloadTime = 1.5f;
     public float casingLifetime = 2;
 
@@ -77,6 +79,10 @@ public class HandleShooting : MonoBehaviour
             weaponAnim.SetTrigger("Shoot");
         }
         GunSound.Play();
+        if (GunNoise)
+        {
+            GunNoise.createPointOfInterest = true;
+        }
         if (weapon.weaponID == "Bozoka")
         {
             Instantiate(Rocket, bulletSpawnPoint.position, bulletSpawnPoint.rotation);

@@ -26,24 +26,26 @@ public class EnemyTests : CombatTest
     }
 
     [Fact]
-    public void EnemiesInANoiseWalkToItButOnlyWithinTheActiveRangeOfThePlayer()
+    public void EnemiesWhoHearAShotWalkToItButOnlyWithinTheActiveRangeOfThePlayer()
     {
         var rig = new LevelRig();
-        GameObject noise = Obj("Noise");
-        noise.transform.position = new Vector3(0, 0, 85);
+        GameObject noise = LevelRig.Child("GunNoise", rig.Player);
+        noise.AddComponent<Rigidbody>().isKinematic = true;
         noise.AddComponent<SphereCollider>().isTrigger = true;
-        noise.GetComponent<SphereCollider>().radius = 20;
-        var poi = noise.AddComponent<PointOfInterest>();
+        noise.GetComponent<SphereCollider>().radius = 100;
+        rig.Shooting.GunNoise = noise.AddComponent<PointOfInterest>();
         GameObject near = Soldier("Near", new Vector3(0, 1, 70));
-        GameObject far = Soldier("Far", new Vector3(0, 1, 100));
+        GameObject far = Soldier("Far", new Vector3(0, 1, 95));
+        var fire = Obj("FireButton").AddComponent<FireButton>();
         EngineHost.Step(3);
+        Assert.False(Stats(near).alert);
 
-        poi.createPointOfInterest = true;
+        Fire(fire);
         EngineHost.Run(2);
 
         Assert.True(Stats(near).alert && Stats(far).alert);
-        Assert.True(near.transform.position.z > 75);
-        Assert.Equal(100, far.transform.position.z);
+        Assert.True(near.transform.position.z < 65);
+        Assert.Equal(95, far.transform.position.z);
         Assert.Null(near.GetComponent<EnemyAI>().target);
     }
 }
