@@ -13,6 +13,7 @@ public class SlowMotionSoundEffect : MonoBehaviour
 	public void SlowStart() 
 	{
 		In.GetComponent<AudioSource>().Play();
+		Invoke("BetweenSound", In.GetComponent<AudioSource>().clip.length);
 	}
 
 	public void BetweenSound()
@@ -23,6 +24,7 @@ public class SlowMotionSoundEffect : MonoBehaviour
 	public void SlowEnd()
 	{
 		// The Between sound is stopped before Out plays, so the two never overlap.
+		CancelInvoke("BetweenSound");
 		Between.GetComponent<AudioSource>().Stop();
 		Out.GetComponent<AudioSource>().Play();
 	}

@@ -155,7 +155,9 @@ public class CameraAndMoveTests : EngineTest
         Assert.True(rig.CameraObj.GetComponent<CameraFilterPack_Blur_Bloom>().enabled);
         Assert.True(Played("In"));
         Assert.Equal(0.3f, rig.Weapons.Weapons[0].weaponStats.shootSound.pitch);
+        Assert.False(Played("Between"));
         EngineHost.Step(50);
+        Assert.True(Played("Between"));
         Assert.True(Fill.gameObject.activeSelf);
         Assert.InRange(Fill.fillAmount, 0.98f, 0.999f);
 
