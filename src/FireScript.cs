@@ -112,6 +112,8 @@ public class FireScript : MonoBehaviour
             }
             GetComponent<AudioHandlingScript>().ShootSound();
         }
+        TurretBackRecoil();
+        TurretForwardRecoil();
     }
 
     void TurretBackRecoil()

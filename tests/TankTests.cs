@@ -76,6 +76,7 @@ public class TankTests : EngineTest
         }
         Assert.Equal(2, Shells().Length);
         Assert.Equal(2, EngineHost.Played.Count(p => p.clip.name == "Shoot"));
+
         Assert.Equal(10, gun.fireSmoke.GetComponent<ParticleSystem>().particleCount);
 
         EngineHost.Run(1);
@@ -89,6 +90,12 @@ public class TankTests : EngineTest
         hud.FireButton();
         EngineHost.Step();
         Assert.Contains(Shells(), s => s.transform.position == hud.aimButtoninfo.CameraObj.transform.position);
+
+        // The barrel kicks back to 10 degrees after a shot and comes forward again.
+        EngineHost.Run(0.3f);
+        Assert.InRange(gun.Body.transform.localEulerAngles.x, 5, 10);
+        EngineHost.Run(3);
+        Assert.Equal(0, gun.Body.transform.localEulerAngles.x, 2);
     }
 
     [Fact]
@@ -253,7 +260,7 @@ public class TankTests : EngineTest
         turret.rotator = rotator.transform;
         turret.elevator = elevator.transform;
         gun.Turret = rotator;
-        gun.Body = elevator;
+        gun.Body = Obj("Barrel", elevator);
         gun.bulletSpawnPosition = muzzle;
         gun.projectile = Shell(true);
         gun.groundSmoke = EngineHost.Prefab("GroundSmoke");
