@@ -48,4 +48,32 @@ public class EnemyTests : CombatTest
         Assert.Equal(95, far.transform.position.z);
         Assert.Null(near.GetComponent<EnemyAI>().target);
     }
+
+    [Fact]
+    public void EnemyWeaponsAreSetUpAtStartAndSwitchedById()
+    {
+        GameObject enemy = Soldier("Enemy", new Vector3(0, 1, 30));
+        var weapons = enemy.GetComponentInChildren<AI.weaponmanager>();
+        GameObject holder = weapons.transform.GetChild(0).gameObject;
+        GameObject pistol = LevelRig.Child("Pistol", holder);
+        var hand = LevelRig.Child("PistolHand", holder).transform;
+        weapons.Weapons.Add(new AI.WeaponReferences
+        {
+            weaponId = "Pistol", weaponModel = pistol, ikHolder = LevelRig.Child("PistolIK", holder), rightHandTarget = hand, dis_LHIK_notAiming = true,
+            weaponStats = new AI.WeaponStats { shootSound = Clip("PistolShot") }
+        });
+        EngineHost.Step();
+        var attack = enemy.GetComponent<AI.AttackBehavior>();
+        Assert.Equal("EnemyGun", attack.audioSource.clip.name);
+        Assert.False(pistol.activeSelf);
+
+        weapons.SwitchWeaponWithTargetWeapon(weapons.ReturnWeaponWithID("Pistol"));
+
+        Assert.True(pistol.activeSelf);
+        Assert.False(weapons.Weapons[0].weaponModel.activeSelf);
+        Assert.Equal("PistolShot", attack.audioSource.clip.name);
+        Assert.Equal(hand, enemy.GetComponent<AI.IKHandler>().rightHandIkTarget);
+        Assert.Equal(0, enemy.GetComponent<AI.IKHandler>().leftHandIKweight);
+        Assert.Null(weapons.ReturnWeaponWithID("pistol"));
+    }
 }
