@@ -12,8 +12,8 @@ public int WeaponIndex;
         {
 		SoundEffectsHelper.Instance.AmmoPickupSoundEffect();
 		            WeaponManager.Instance.AvailableWeapons.Add(WeaponManager.Instance.Weapons[WeaponIndex]);
-            WeaponManager.Instance.SwitchWeapon(WeaponIndex);
-            ButtonController.NextWeapon = true;
+            WeaponManager.Instance.counter = WeaponManager.Instance.AvailableWeapons.Count - 1;
+            WeaponManager.Instance.SwitchWeapon(WeaponManager.Instance.counter);
             GetComponent<bl_MiniMapItem>().DestroyItem(true);
             Destroy(gameObject);
         }

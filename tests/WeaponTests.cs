@@ -89,13 +89,16 @@ public class WeaponTests : EngineTest
     [Fact]
     public void PickedUpRocketLauncherIsEquippedFiresARocketAndAnAmmoPickupRefillsEveryWeapon()
     {
-        Level(0);
+        Level(1);
         rig.Weapons.Weapons.Add(rig.Weapon("Bozoka", 1, 1, 1, true));
         // Laid out beyond the sight triggers under the player; moved onto the player later.
         GameObject pickup = Pickup("BozokaPickup", new Vector3(0, 1, 40));
         pickup.AddComponent<EquibWeapon>().WeaponIndex = 2;
         GameObject ammo = Pickup("AmmoBox", new Vector3(0, 1, -40));
         ammo.AddComponent<AmmoItem>();
+        EngineHost.Step(2);
+        // The default weapon held, not the last one in the list, when the pickup is walked into.
+        rig.Buttons.PreviousButton();
         EngineHost.Step(2);
         Assert.Equal("Colt", Current.weaponID);
         Fire(0.1f);
@@ -104,9 +107,15 @@ public class WeaponTests : EngineTest
         pickup.transform.position = rig.Player.transform.position;
         EngineHost.Step(20);
         Assert.True(pickup == null);
-        Assert.Equal(new[] { "Colt", "Bozoka" }, rig.Weapons.AvailableWeapons.Select(w => w.weaponID));
+        Assert.Equal(new[] { "Colt", "Thompson", "Bozoka" }, rig.Weapons.AvailableWeapons.Select(w => w.weaponID));
         Assert.Equal("Bozoka", Current.weaponID);
         Assert.Equal("1/1", Hud);
+        rig.Buttons.PreviousButton();
+        EngineHost.Step(2);
+        Assert.Equal("Thompson", Current.weaponID);
+        rig.Buttons.NextButton();
+        EngineHost.Step(2);
+        Assert.Equal("Bozoka", Current.weaponID);
 
         Fire(0.1f);
         Assert.Contains(Object.FindObjectsOfType(typeof(Transform)) as Transform[], t => t.name == "Rocket(Clone)");
