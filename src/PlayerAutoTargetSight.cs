@@ -42,8 +42,7 @@ public class PlayerAutoTargetSight : MonoBehaviour
     {
         if (target == null)
         {
-            // SortingList only moves the nearest entry toward the front by one pass, so the list
-            // is roughly, not fully, ordered by distance.
+            // SortingList moves the nearest entry to the front; the others are not ordered.
             SortingList();
             for (int i = 0; i < trackingTargets.Count; i++)
             {
@@ -107,8 +106,8 @@ public class PlayerAutoTargetSight : MonoBehaviour
     }
 
     /// <summary>
-    /// A single pass of adjacent swaps comparing each entry with the first one's distance. With
-    /// distances 5, 3, 2 the list becomes 3, 2, 5, so only the front portion is improved per call.
+    /// One pass that swaps each nearer entry to the front. With distances 5, 3, 2 the list becomes
+    /// 2, 5, 3.
     /// </summary>
     public void SortingList()
     {
@@ -123,8 +122,9 @@ public class PlayerAutoTargetSight : MonoBehaviour
 
                 if (closestDistance > bestDistance)
                 {
-                    CharacterStats currentClosestTarget = trackingTargets[i - 1];
-                    trackingTargets[i - 1] = trackingTargets[i];
+                    closestDistance = bestDistance;
+                    CharacterStats currentClosestTarget = trackingTargets[0];
+                    trackingTargets[0] = trackingTargets[i];
                     trackingTargets[i] = currentClosestTarget;
                 }
             }

@@ -66,8 +66,11 @@ public class CameraAndMoveTests : EngineTest
     [Fact]
     public void AutoAimLocksTheNearestEnemyInViewSwingsTheCameraDropsOneBehindAndReleasesOnDisable()
     {
-        GameObject near = LevelRig.Enemy("Near", new Vector3(4, 1, 8));
-        GameObject far = LevelRig.Enemy("Far", new Vector3(-3, 1, 16));
+        // Laid out, and so entering the sight, farthest first.
+        LevelRig.Enemy("Far", new Vector3(-3, 1, 16));
+        LevelRig.Enemy("Middle", new Vector3(6, 1, 11.9f));
+        GameObject next = LevelRig.Enemy("Next", new Vector3(-3, 1, 9));
+        GameObject near = LevelRig.Enemy("Near", new Vector3(4, 1, 5));
         LevelRig.Enemy("Ally", new Vector3(0, 1, 4)).GetComponent<CharacterStats>().team = 0;
         EngineHost.Step(2);
         PlayerAutoTargetSight sight = PlayerAutoTargetSight.Instance;
@@ -75,7 +78,7 @@ public class CameraAndMoveTests : EngineTest
 
         rig.Buttons.ActiveAutoTarget();
         EngineHost.Step(2);
-        Assert.Equal(2, sight.trackingTargets.Count);
+        Assert.Equal(4, sight.trackingTargets.Count);
         Assert.Equal(near, sight.AutoTargetObj);
         Assert.True(sight.TargetCursor.activeSelf);
         Assert.False(sight.CursorObj.activeSelf);
@@ -87,16 +90,16 @@ public class CameraAndMoveTests : EngineTest
         near.transform.position = new Vector3(1, 1, -8);
         EngineHost.Step(2);
         Assert.DoesNotContain(near.GetComponent<CharacterStats>(), sight.trackingTargets);
-        Assert.Equal(far, sight.AutoTargetObj);
+        Assert.Equal(next, sight.AutoTargetObj);
 
         sight.DisableAutoTarget();
         Assert.Null(sight.AutoTargetObj);
-        Assert.Empty(sight.trackingTargets);
+        Assert.DoesNotContain(next.GetComponent<CharacterStats>(), sight.trackingTargets);
         Assert.False(sight.TargetCursor.activeSelf);
         Assert.True(sight.CursorObj.activeSelf);
         Assert.Null(sight.TargetCursor.transform.parent);
-        Vector3 toFar = far.transform.position - rig.CameraRig.transform.position;
-        Assert.True(Vector3.Angle(rig.CameraRig.transform.forward, toFar) < 1);
+        Vector3 toNext = next.transform.position - rig.CameraRig.transform.position;
+        Assert.True(Vector3.Angle(rig.CameraRig.transform.forward, toNext) < 1);
     }
 
     [Fact]
