@@ -222,7 +222,7 @@ public class RocketLauncher : MonoBehaviour
 					colliders[i].transform.GetComponent<CharacterStats>().alertLevel = 100;
 					if (colliders[i].transform.GetComponent<AlliesBehavior>())
 					{
-						colliders[i].transform.GetComponent<AlliesBehavior>().AlertEveryoneInsideRangeTowardsPlayer(40, GetComponent<CharacterStats>());
+						colliders[i].transform.GetComponent<AlliesBehavior>().AlertEveryoneInsideRangeTowardsPlayer(40, PlayerControl.Instance.GetComponent<CharacterStats>());
 					}
 					if (colliders[i].transform.GetComponent<EnemyAI>())
 					{

@@ -14,6 +14,9 @@ public class RocketTests : CombatTest
         Obj("DeadBody", hit).AddComponent<POI_Deadbody>();
         GameObject near = Soldier("Near", new Vector3(10, 1, 25));
         GameObject far = Soldier("Far", new Vector3(-15, 1, 40));
+        GameObject edge = Soldier("Edge", new Vector3(0, 1, 37));
+        // 38 from Edge and 55 from the blast: only Edge's 40-unit alert reaches it.
+        GameObject alerted = Soldier("Alerted", new Vector3(0, 1, 75));
         EngineHost.Step(3);
 
         Fire(fire);
@@ -24,7 +27,7 @@ public class RocketTests : CombatTest
         EngineHost.Run(1);
 
         Assert.Equal(0, Rockets());
-        foreach (GameObject dead in new[] { hit, near })
+        foreach (GameObject dead in new[] { hit, near, edge })
         {
             Assert.Equal(-1, Stats(dead).health);
             Assert.Null(dead.GetComponent<bl_MiniMapItem>());
@@ -33,6 +36,9 @@ public class RocketTests : CombatTest
         Assert.True(hit.GetComponentInChildren<POI_Deadbody>().enabled);
         Assert.Equal(100, Stats(far).health);
         Assert.Equal(Stats(rig.Player), far.GetComponent<EnemyAI>().target);
+        Assert.Equal(Stats(rig.Player), alerted.GetComponent<EnemyAI>().target);
+        EngineHost.Run(1);
+        Assert.True(alerted.transform.position.z < 74);
         Assert.Contains(Object.FindObjectsOfType(typeof(Transform)), t => t.name == "Explosion(Clone)");
     }
 
