@@ -12,9 +12,8 @@ public class WeaponInfo : MonoBehaviour {
      public Image Bar3;
      public float time;
     /// <summary>
-    /// These flags are static, so every WeaponInfo instance shares them, and nothing in this class
-    /// ever clears them. Once Down is set, every upward branch here is skipped for all bars. Once
-    /// Up is set, every downward branch is skipped.
+    /// These flags are static, so every WeaponInfo instance shares them. They are cleared before
+    /// each bar's step, so each bar moves toward its own target whichever way the others move.
     /// </summary>
     public static bool Up = false;
     public static bool Down = false;
@@ -39,6 +38,7 @@ public class WeaponInfo : MonoBehaviour {
         // Each weapon block repeats the same three per-bar steps. Change all six together, or the
         // weapons will animate differently.
         if (Button_Which_Show_Weapon_OneByOne.CounterForWeapon == 0) {
+            Up = false; Down = false;
             // The exact float comparison works because both step branches snap the bar onto the
             // target when they would overshoot it. After that the values are equal and the bar
             // stops moving.
@@ -66,6 +66,7 @@ public class WeaponInfo : MonoBehaviour {
                     if (Bar1.fillAmount > Weapon1Range[0]) { Bar1.fillAmount = Weapon1Range[0]; }
             }
             }
+            Up = false; Down = false;
             if (Bar2.fillAmount != Weapon1Range[1]) {
             if (Bar2.fillAmount > Weapon1Range[1] && !Up) {
                 Down = true;
@@ -78,6 +79,7 @@ public class WeaponInfo : MonoBehaviour {
                     if (Bar2.fillAmount > Weapon1Range[1]) { Bar2.fillAmount = Weapon1Range[1]; }
             }
             }
+            Up = false; Down = false;
             if (Bar3.fillAmount != Weapon1Range[2]) {
             if (Bar3.fillAmount > Weapon1Range[2] && !Up) {
                 Down = true;
@@ -99,6 +101,7 @@ public class WeaponInfo : MonoBehaviour {
             print("Weapon 2 Range: " + Weapon2Range[0]);
             print("Weapon 2 Range: " + Weapon2Range[1]);
             print("Weapon 2 Range: " + Weapon2Range[2]);
+            Up = false; Down = false;
             if (Bar1.fillAmount != Weapon2Range[0])
             {
                 if (Bar1.fillAmount > Weapon2Range[0] && !Up)
@@ -114,6 +117,7 @@ public class WeaponInfo : MonoBehaviour {
                     if (Bar1.fillAmount > Weapon2Range[0]) { Bar1.fillAmount = Weapon2Range[0]; }
                 }
             }
+            Up = false; Down = false;
             if (Bar2.fillAmount != Weapon2Range[1])
             {
                 if (Bar2.fillAmount > Weapon2Range[1] && !Up)
@@ -129,6 +133,7 @@ public class WeaponInfo : MonoBehaviour {
                     if (Bar2.fillAmount > Weapon2Range[1]) { Bar2.fillAmount = Weapon2Range[1]; }
                 }
             }
+            Up = false; Down = false;
             if (Bar3.fillAmount != Weapon2Range[2])
             {
                 if (Bar3.fillAmount > Weapon2Range[2] && !Up)
@@ -148,6 +153,7 @@ public class WeaponInfo : MonoBehaviour {
         if(Button_Which_Show_Weapon_OneByOne.CounterForWeapon == 2)
         {
 
+            Up = false; Down = false;
             if (Bar1.fillAmount != Weapon3Range[0])
             {
                 if (Bar1.fillAmount > Weapon3Range[0] && !Up)
@@ -163,6 +169,7 @@ public class WeaponInfo : MonoBehaviour {
                     if (Bar1.fillAmount > Weapon3Range[0]) { Bar1.fillAmount = Weapon3Range[0]; }
                 }
             }
+            Up = false; Down = false;
             if (Bar2.fillAmount != Weapon3Range[1])
             {
                 if (Bar2.fillAmount > Weapon3Range[1] && !Up)
@@ -178,6 +185,7 @@ public class WeaponInfo : MonoBehaviour {
                     if (Bar2.fillAmount > Weapon3Range[1]) { Bar2.fillAmount = Weapon3Range[1]; }
                 }
             }
+            Up = false; Down = false;
             if (Bar3.fillAmount != Weapon3Range[2])
             {
                 if (Bar3.fillAmount > Weapon3Range[2] && !Up)
@@ -197,6 +205,7 @@ public class WeaponInfo : MonoBehaviour {
         if (Button_Which_Show_Weapon_OneByOne.CounterForWeapon == 3)
         {
 
+            Up = false; Down = false;
             if (Bar1.fillAmount != Weapon4Range[0])
             {
                 if (Bar1.fillAmount > Weapon4Range[0] && !Up)
@@ -212,6 +221,7 @@ public class WeaponInfo : MonoBehaviour {
                     if (Bar1.fillAmount > Weapon4Range[0]) { Bar1.fillAmount = Weapon4Range[0]; }
                 }
             }
+            Up = false; Down = false;
             if (Bar2.fillAmount != Weapon4Range[1])
             {
                 if (Bar2.fillAmount > Weapon4Range[1] && !Up)
@@ -227,6 +237,7 @@ public class WeaponInfo : MonoBehaviour {
                     if (Bar2.fillAmount > Weapon4Range[1]) { Bar2.fillAmount = Weapon4Range[1]; }
                 }
             }
+            Up = false; Down = false;
             if (Bar3.fillAmount != Weapon4Range[2])
             {
                 if (Bar3.fillAmount > Weapon4Range[2] && !Up)
@@ -246,6 +257,7 @@ public class WeaponInfo : MonoBehaviour {
         if (Button_Which_Show_Weapon_OneByOne.CounterForWeapon == 4)
         {
 
+            Up = false; Down = false;
             if (Bar1.fillAmount != Weapon5Range[0])
             {
                 if (Bar1.fillAmount > Weapon5Range[0] && !Up)
@@ -261,6 +273,7 @@ public class WeaponInfo : MonoBehaviour {
                     if (Bar1.fillAmount > Weapon5Range[0]) { Bar1.fillAmount = Weapon5Range[0]; }
                 }
             }
+            Up = false; Down = false;
             if (Bar2.fillAmount != Weapon5Range[1])
             {
                 if (Bar2.fillAmount > Weapon5Range[1] && !Up)
@@ -276,6 +289,7 @@ public class WeaponInfo : MonoBehaviour {
                     if (Bar2.fillAmount > Weapon5Range[1]) { Bar2.fillAmount = Weapon5Range[1]; }
                 }
             }
+            Up = false; Down = false;
             if (Bar3.fillAmount != Weapon5Range[2])
             {
                 if (Bar3.fillAmount > Weapon5Range[2] && !Up)
@@ -295,6 +309,7 @@ public class WeaponInfo : MonoBehaviour {
         if (Button_Which_Show_Weapon_OneByOne.CounterForWeapon == 5)
         {
 
+            Up = false; Down = false;
             if (Bar1.fillAmount != Weapon6Range[0])
             {
                 if (Bar1.fillAmount > Weapon6Range[0] && !Up)
@@ -310,6 +325,7 @@ public class WeaponInfo : MonoBehaviour {
                     if (Bar1.fillAmount > Weapon6Range[0]) { Bar1.fillAmount = Weapon6Range[0]; }
                 }
             }
+            Up = false; Down = false;
             if (Bar2.fillAmount != Weapon6Range[1])
             {
                 if (Bar2.fillAmount > Weapon6Range[1] && !Up)
@@ -325,6 +341,7 @@ public class WeaponInfo : MonoBehaviour {
                     if (Bar2.fillAmount > Weapon6Range[1]) { Bar2.fillAmount = Weapon6Range[1]; }
                 }
             }
+            Up = false; Down = false;
             if (Bar3.fillAmount != Weapon6Range[2])
             {
                 if (Bar3.fillAmount > Weapon6Range[2] && !Up)

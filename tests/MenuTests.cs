@@ -324,7 +324,8 @@ public class MenuTests : EngineTest
         stats.Weapon2Range = new[] { 0.3f, 0.4f, 0.3f };
         stats.Weapon3Range = new[] { 0.4f, 0.5f, 0.5f };
         stats.Weapon4Range = new[] { 0.6f, 0.6f, 0.7f };
-        stats.Weapon5Range = new[] { 0.8f, 0.7f, 0.9f };
+        // From the third weapon's values the fifth's fire-rate bar falls while the other two rise.
+        stats.Weapon5Range = new[] { 0.8f, 0.2f, 0.9f };
     }
 
     static GameObject Panel(string name, GameObject parent, bool active = false)
