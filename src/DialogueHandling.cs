@@ -140,9 +140,9 @@ public class DialogueHandling : MonoBehaviour
                     ObjectWhichYouWantToDisable[i].gameObject.SetActive(true);
                 }
                 ControlFreakCanvas.GetComponentInChildren<GraphicRaycaster>().enabled = true;
-                Color color1 = DogSigth.Instance.DogAttackButton.GetComponentInChildren<Image>().color;
+                Color color1 = DogSigth.Instance.DogAttackButton.GetComponentInChildren<Image>(true).color;
                 color1.a = 255f;
-                DogSigth.Instance.DogAttackButton.GetComponentInChildren<Image>().color = color1;
+                DogSigth.Instance.DogAttackButton.GetComponentInChildren<Image>(true).color = color1;
                 TempGameManager.CutsceneOver = true;
                 ControlFreakCanvas.GetComponentInChildren<CanvasGroup>().alpha = 1;
             }

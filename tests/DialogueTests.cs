@@ -17,9 +17,9 @@ public class DialogueTests : EngineTest
     readonly string speech = Path.Combine(Path.GetTempPath(), "speech-" + Path.GetRandomFileName());
 
     /// <summary>The dialogue canvas (canvas -> holder -> DialogueHandling with its TypeWriterEffect
-    /// -> panel with line, image, heading and Next button), the HUD it hides (the dog button
-    /// first, a HUD canvas, the minimap), the touch controls, the dialogue camera spots and the
-    /// enemies' parent, beside the level rig.</summary>
+    /// -> panel with line, image, heading and Next button), the HUD it hides (a HUD canvas, the
+    /// dog button, the minimap), the touch controls, the dialogue camera spots and the enemies'
+    /// parent, beside the level rig.</summary>
     void Layout(int lines)
     {
         Speaker.OutputFolder = speech;
@@ -41,10 +41,9 @@ public class DialogueTests : EngineTest
         dialogue.Text = new string[lines];
         hud = Obj("Hud");
         Add<CanvasGroup>(miniMap = Obj("MiniMapCanvas2D"));
-        // The dog button comes first: the last Next reads its Image just after showing the first
-        // listed object again, and while the dog has no target DogSigth hides it every frame (an
-        // inactive object's GetComponentInChildren finds nothing).
-        dialogue.ObjectWhichYouWantToDisable = new[] { rig.DogSight.DogAttackButton, hud, miniMap };
+        // The dog button not first: the last Next reads its Image after showing only the first
+        // listed object again, and while the dog has no target DogSigth hides the button every frame.
+        dialogue.ObjectWhichYouWantToDisable = new[] { hud, rig.DogSight.DogAttackButton, miniMap };
 
         var positions = Add<CameraPositioningAccordingToDialogue>(dialogue.CameraObjPos = Obj("DialogueCameraSpots"));
         positions.CameraObj = dialogueCamera = Obj("DialogueCamera", null, false);

@@ -108,9 +108,9 @@ namespace UnityEngine
             foreach (Component c in components) if (!c.destroyed && c is T t) return t;
             return default;
         }
-        public T GetComponentInChildren<T>()
+        public T GetComponentInChildren<T>(bool includeInactive = false)
         {
-            foreach (T t in GetComponentsInChildren<T>()) return t;
+            foreach (T t in GetComponentsInChildren<T>(includeInactive)) return t;
             return default;
         }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
