@@ -563,10 +563,6 @@ public class ButtonController : MonoBehaviour {
                 AnimationControl.Instance.anim.SetLayerWeight(3, 1f);
                 AnimationControl.Instance.anim.Play("Pistol_Equip");
             }
-            else
-            {
-                IK_Handler_Player.TwoHandedWeapon = true;
-            }
             IK_Handler_Player.TwoHandedWeapon = true;
             // Aim weight restarts from zero so the aiming IK blends in again after equipping.
             IK_Handler_Player.Instance.curAimWeight = 0;
