@@ -1,13 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 
-/// <summary>The rocket prefab's thrust (a constant force in the prefab): it flies along its nose.</summary>
-public class RocketMotor : MonoBehaviour
-{
-    public float speed = 40;
-    void FixedUpdate() { GetComponent<Rigidbody>().velocity = transform.forward * speed; }
-}
-
 /// <summary>Layout shared by the combat tests: soldiers, the end panels and the rocket launcher.</summary>
 public abstract class CombatTest : EngineTest
 {
@@ -36,17 +29,19 @@ public abstract class CombatTest : EngineTest
     }
 
     /// <summary>The player's chosen second weapon is the rocket launcher; its rocket prefab has a
-    /// body, a collider and a sound source. Returns the fire button.</summary>
+    /// body without gravity pushed along its nose, a collider and a sound source. Returns the fire button.</summary>
     protected static FireButton Bazooka(LevelRig rig)
     {
         rig.Weapons.Weapons[1] = rig.Weapon("Bozoka", 1, 1, 1, true);
         PlayerPrefs.SetInt("WeaponSelectedIndex", 1);
         GameObject rocket = rig.Shooting.Rocket;
         rocket.AddComponent<Rigidbody>().useGravity = false;
+        // Thrust 200 against drag 5: it speeds up to 40 units a second.
+        rocket.GetComponent<Rigidbody>().drag = 5;
         rocket.AddComponent<SphereCollider>().radius = 0.3f;
         rocket.AddComponent<AudioSource>();
         rocket.AddComponent<RocketLauncher>().TankExplosion = Clip("TankExplosion");
-        rocket.AddComponent<RocketMotor>();
+        rocket.AddComponent<ConstantForce>().relativeForce = new Vector3(0, 0, 200);
         return Obj("FireButton").AddComponent<FireButton>();
     }
 

@@ -90,6 +90,8 @@ public class RocketTests : CombatTest
         Assert.Equal("1", count.EnemyLeft.text);
         Assert.Equal(1, Rockets());
 
+        // The first rocket, stopped by the tank, flies on before the gun is shown where it stood.
+        EngineHost.Run(0.5f);
         flak.SetActive(true);
         Shoot(rig);
         Assert.False(flak);
@@ -108,7 +110,7 @@ public class RocketTests : CombatTest
         Assert.True(broken.DestroyBody.activeInHierarchy);
         Assert.Equal(1, Rockets());
 
-        EngineHost.Run(6.6f);
+        EngineHost.Run(6.1f);
         Assert.Equal(0, Rockets());
     }
 }

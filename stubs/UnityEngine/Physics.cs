@@ -1,7 +1,7 @@
 // Stand-in for the engine's physics: colliders (sphere, box, capsule, mesh as a unit box scaled by
-// its transform, wheel), rigidbodies integrated each fixed step, contacts that push dynamic bodies
-// out and send the trigger and collision messages, and the queries Raycast, RaycastAll and
-// OverlapSphere. Simple geometry, no friction model beyond the wheels' grip.
+// its transform, wheel), rigidbodies integrated each fixed step (pushed by ConstantForce), contacts
+// that push dynamic bodies out and send the trigger and collision messages, and the queries Raycast,
+// RaycastAll and OverlapSphere. Simple geometry, no friction model beyond the wheels' grip.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,6 +15,14 @@ namespace UnityEngine
     public struct JointLimits { public float min, max; }
 
     public class HingeJoint : Component { }
+
+    /// <summary>Pushes its object's Rigidbody every physics step: force along the world axes,
+    /// relativeForce along the object's own.</summary>
+    public class ConstantForce : Behaviour
+    {
+        public Vector3 force;
+        public Vector3 relativeForce;
+    }
 
     public class Rigidbody : Component
     {
@@ -260,6 +268,8 @@ namespace UnityEngine
 
         internal static void Simulate(float dt)
         {
+            foreach (ConstantForce push in EngineHost.ActiveComponents().OfType<ConstantForce>().ToList())
+                push.GetComponent<Rigidbody>()?.AddForce(push.force + push.transform.rotation * push.relativeForce);
             var bodies = EngineHost.ActiveComponents().OfType<Rigidbody>().ToList();
             foreach (Rigidbody rb in bodies) rb.Integrate(dt);
             List<Collider> withWheels = Colliders(true).ToList();
