@@ -321,7 +321,10 @@ public class ButtonScript : MonoBehaviour {
 	{
 		for (int i = 0; i < PausePanel.Length; i++) 
 		{
-			PausePanel [i].gameObject.SetActive (false);
+			if (PausePanel [i] != null) 
+			{
+				PausePanel [i].gameObject.SetActive (false);
+			}
 		}
 
 	}

@@ -247,15 +247,17 @@ public class LevelEndTests : CombatTest
         EngineHost.RegisterScene("LevelSelection", () => { });
         EngineHost.RegisterScene("Level1", () => { new LevelRig(); buttons = Buttons(); });
         EngineHost.LoadScene("Level1");
+        buttons.PausePanel = new[] { buttons.PausePanel[0], null, Obj("PauseMenu", null, false) };
         EngineHost.Step();
 
         buttons.Pause();
         Assert.Equal(0, Time.timeScale);
-        Assert.True(buttons.PausePanel[0].activeSelf);
+        Assert.True(buttons.PausePanel[2].activeSelf);
         Assert.False(buttons.MiniMapObj[0].activeSelf);
         buttons.Resume();
         Assert.Equal(1, Time.timeScale);
         Assert.False(buttons.PausePanel[0].activeSelf);
+        Assert.False(buttons.PausePanel[2].activeSelf);
         Assert.True(buttons.MiniMapObj[0].activeSelf);
 
         ButtonScript first = buttons;
