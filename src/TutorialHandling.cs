@@ -312,10 +312,10 @@ public class TutorialHandling : MonoBehaviour {
                     Speaker.Speak(Text[7]);
 
                 }
-                TutorialObjs[4].GetComponent<Animator>().enabled = false;
-                ColorBlock cb = TutorialObjs[4].gameObject.GetComponent<Button>().colors;
+                TutorialObjs[9].GetComponent<Animator>().enabled = false;
+                ColorBlock cb = TutorialObjs[9].gameObject.GetComponent<Button>().colors;
                 cb.normalColor = Color.white;
-                TutorialObjs[4].gameObject.GetComponent<Button>().colors = cb;
+                TutorialObjs[9].gameObject.GetComponent<Button>().colors = cb;
                 TutorialObjs[6].GetComponent<Animator>().enabled = true;
                 OnlyOnce = false;
             }

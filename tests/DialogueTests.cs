@@ -41,8 +41,6 @@ public class DialogueTests : EngineTest
         dialogue.Text = new string[lines];
         hud = Obj("Hud");
         Add<CanvasGroup>(miniMap = Obj("MiniMapCanvas2D"));
-        // The dog button not first: the last Next reads its Image after showing only the first
-        // listed object again, and while the dog has no target DogSigth hides the button every frame.
         dialogue.ObjectWhichYouWantToDisable = new[] { hud, rig.DogSight.DogAttackButton, miniMap };
 
         var positions = Add<CameraPositioningAccordingToDialogue>(dialogue.CameraObjPos = Obj("DialogueCameraSpots"));
@@ -218,6 +216,7 @@ public class DialogueTests : EngineTest
         // The dog's enemy waits ahead of the spot the step moves the player to.
         tutorial.EnemyForDogAttack.transform.position = new Vector3(1184.22f, 0, -1553.98f) + rig.Player.transform.forward * 6;
         Shows("pressdogbutton", 6);
+        Assert.False(tutorial.TutorialObjs[9].GetComponent<Animator>().enabled);
         Assert.True(tutorial.EnemyForDogAttack.activeSelf);
         Assert.Equal(-1553.98f, rig.Player.transform.position.z, 1);
         rig.DogSight.DogAttack();
