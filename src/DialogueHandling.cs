@@ -139,13 +139,13 @@ public class DialogueHandling : MonoBehaviour
                 { 
                     ObjectWhichYouWantToDisable[i].gameObject.SetActive(true);
                 }
-                ControlFreakCanvas.GetComponentInChildren<GraphicRaycaster>().enabled = true;
-                Color color1 = DogSigth.Instance.DogAttackButton.GetComponentInChildren<Image>(true).color;
-                color1.a = 255f;
-                DogSigth.Instance.DogAttackButton.GetComponentInChildren<Image>(true).color = color1;
-                TempGameManager.CutsceneOver = true;
-                ControlFreakCanvas.GetComponentInChildren<CanvasGroup>().alpha = 1;
             }
+            ControlFreakCanvas.GetComponentInChildren<GraphicRaycaster>().enabled = true;
+            Color color1 = DogSigth.Instance.DogAttackButton.GetComponentInChildren<Image>(true).color;
+            color1.a = 255f;
+            DogSigth.Instance.DogAttackButton.GetComponentInChildren<Image>(true).color = color1;
+            TempGameManager.CutsceneOver = true;
+            ControlFreakCanvas.GetComponentInChildren<CanvasGroup>().alpha = 1;
         }
         // Once the last line is showing, the Next button's label changes to the "ok" text a second
         // later.
