@@ -93,6 +93,7 @@ public class ButtonController : MonoBehaviour {
         Instance = this;
         NextWeapon = false;
         PrevWeapon = false;
+        Fire = false;
         PickUpWeapon = false;
         // The ad button starts hidden and appears only when other code enables it.
         WatchAddButtonObj.gameObject.SetActive(false);
