@@ -130,7 +130,6 @@ public class Button_Which_Show_Weapon_OneByOne : MonoBehaviour {
 		SoundEffectsHelper.Instance.ButtonClickSoundEffect();
 		WeaponInfo.Up = false;
 		WeaponInfo.Down = false;
-		SoundEffectsHelper.Instance.ButtonClickSoundEffect();
 		// The counter wraps through 0 to 4, so the branch for 5 is never reached from here.
 		if (CounterForWeapon < 4)
 		{
@@ -240,7 +239,6 @@ public class Button_Which_Show_Weapon_OneByOne : MonoBehaviour {
 		SoundEffectsHelper.Instance.ButtonClickSoundEffect();
 		WeaponInfo.Up = false;
 		WeaponInfo.Down = false;
-		SoundEffectsHelper.Instance.ButtonClickSoundEffect();
 		// Stepping back from 0 wraps to 4, so the counter stays in the range 0 to 4.
 		if (CounterForWeapon >0)
 		{
