@@ -165,10 +165,10 @@ public class TankController : MonoBehaviour
 		accel = CnControls.CnInputManager.GetAxis("Vertical");
 		steer = CnControls.CnInputManager.GetAxis("Horizontal");
 
-		// Only input with both axes nonzero drives. A steer magnitude of 0.2 or more snaps accel
-		// to ±1, e.g. accel 0.3 with steer 0.5 becomes 1. If either axis is exactly zero, both are
-		// cleared and the brakes go on.
-		if (steer != 0 && accel != 0)
+		// Input on either axis drives. A steer magnitude of 0.2 or more snaps accel to ±1, e.g.
+		// accel 0.3 with steer 0.5 becomes 1. With both axes exactly zero, both are cleared and
+		// the brakes go on.
+		if (steer != 0 || accel != 0)
 		{
 			if (((steer <= -0.2 && steer >= -1) || (steer >= 0.2 && steer <= 1))) {
 				if (accel > 0){

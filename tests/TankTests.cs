@@ -54,9 +54,12 @@ public class TankTests : EngineTest
         Assert.True(Speed() < -1);
         Assert.Equal(0, gun.RecoilForce);
 
-        // One axis alone does not drive: the tank brakes fully, idles once stopped and its gun
-        // recoils again.
+        // One axis alone drives on; with no input the tank brakes fully, idles once stopped and
+        // its gun recoils again.
         Drive(-1, 0);
+        EngineHost.Run(1);
+        Assert.True(Speed() < -1);
+        Drive(0, 0);
         EngineHost.Step(2);
         Assert.Equal(2 * tank.maxAccel, tank.rightChainCollider[0].brakeTorque);
         EngineHost.Run(4);
