@@ -436,8 +436,9 @@ public class EnemyTankController : MonoBehaviour
 
 
 	/// <summary>
-	/// With no input it brakes. Otherwise it drives with accel*torque until Speed reaches MaxSpeed,
-	/// then coasts with zero motor torque. While Brake is set, the motor torque is left as it was.
+	/// With no input it brakes and drops the motor torque. Otherwise it drives with accel*torque
+	/// until Speed reaches MaxSpeed, then coasts with zero motor torque. While Brake is set, the
+	/// motor torque is left as it was.
 	/// </summary>
 	void CarMove (float accel, float steer)
 	{
@@ -521,10 +522,12 @@ public class EnemyTankController : MonoBehaviour
         {
             // Braking uses maxAccel as brake torque. maxBrake is not read here.
             wheel.brakeTorque = maxAccel;
+            wheel.motorTorque = 0;
         }
         foreach (WheelCollider wheel in rightChainCollider)
         {
             wheel.brakeTorque = maxAccel;
+            wheel.motorTorque = 0;
         }
 		
 	}

@@ -137,7 +137,8 @@ public class TankTests : EngineTest
         for (int i = 0; i < 500 && Vector3.Distance(enemy.transform.position, target.transform.position) > 71; i++) EngineHost.Step();
         Assert.True(path.enabled);
 
-        EngineHost.Run(4);
+        // Within a second it stands: no motor torque is left pushing against the brakes.
+        EngineHost.Run(1);
         Assert.False(path.enabled);
         Assert.True(enemy.GetComponent<Rigidbody>().velocity.magnitude < 0.3f);
         Assert.InRange(Vector3.Distance(enemy.transform.position, target.transform.position), 60, 70);
