@@ -178,6 +178,10 @@ public class EnemyTankTurret : MonoBehaviour
 
 
                 }
+                else
+                {
+                    GetComponent<EnemyFireScript>().Fire = false;
+                }
 
                 AimRotater(Target.position);
                 AimElevator(Target.position);
