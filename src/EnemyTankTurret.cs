@@ -188,8 +188,9 @@ public class EnemyTankTurret : MonoBehaviour
             }
             else
             {
-                // Out of range, movement resumes. The controller is re-enabled because other code
-                // may have disabled it.
+                // Out of range, firing stops and movement resumes. The controller is re-enabled
+                // because other code may have disabled it.
+                GetComponent<EnemyFireScript>().Fire = false;
                 if (StopWhenEnemySpotted)
                 {
                     if (GetComponent<EnemyTankMovement>() )

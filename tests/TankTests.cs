@@ -145,7 +145,7 @@ public class TankTests : EngineTest
     }
 
     [Fact]
-    public void AnEnemyTankFiresOncePerCooldownOnlyWhileItsBarrelRayMeetsThePlayer()
+    public void AnEnemyTankFiresOncePerCooldownOnlyWhileItsBarrelRayMeetsThePlayerWithin70Units()
     {
         Level();
         var enemy = Enemy(new Vector3(0, 0, 40));
@@ -158,6 +158,11 @@ public class TankTests : EngineTest
         Object.Destroy(wall);
         EngineHost.Run(4);
         Assert.Equal(2, Shells().Length);
+        Assert.Equal(2, EngineHost.Played.Count(p => p.clip.name == "Shoot" && p.source.gameObject == enemy.gameObject));
+
+        // The player drives out of its 70 units: it holds fire.
+        tank.transform.position = new Vector3(0, 0.65f, -50);
+        EngineHost.Run(7);
         Assert.Equal(2, EngineHost.Played.Count(p => p.clip.name == "Shoot" && p.source.gameObject == enemy.gameObject));
     }
 
