@@ -2,7 +2,7 @@ using UnityEngine;
  
 /// <summary>
 /// Aims the turret: the rotator yaws and the elevator pitches toward a target point chosen from the
-/// screen centre or from pointer axes.
+/// screen centre or from the pointer.
 /// </summary>
 public class TankTurret : MonoBehaviour
 {
@@ -190,9 +190,8 @@ public class TankTurret : MonoBehaviour
         {
 
 
-            Vector3 mousePos = new Vector3(ControlFreak2.CF2Input.GetAxis("Mouse X"), ControlFreak2.CF2Input.GetAxis("Mouse Y"), 0);
-            // Axis values are used as screen coordinates, projected 45 units in front of the
-            // camera.
+            Vector3 mousePos = Input.mousePosition;
+            // The pointer's screen position is projected 45 units in front of the camera.
             mousePos.z = 45;
 
 

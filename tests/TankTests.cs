@@ -241,12 +241,8 @@ public class TankTests : EngineTest
     static GameObject[] Shells() =>
         (Object.FindObjectsOfType(typeof(Rigidbody)) as Rigidbody[]).Select(r => r.gameObject).Where(g => g.name == "Shell(Clone)").ToArray();
 
-    /// <summary>The pointer axes at a point of the screen (as fractions of its size).</summary>
-    static void Aim(float x, float y = 0.5f)
-    {
-        EngineHost.SetAxis("Mouse X", x * Screen.width);
-        EngineHost.SetAxis("Mouse Y", y * Screen.height);
-    }
+    /// <summary>The pointer at a point of the screen (as fractions of its size).</summary>
+    static void Aim(float x, float y = 0.5f) => EngineHost.SetMousePosition(new Vector3(x * Screen.width, y * Screen.height));
 
     GameObject PlayerTank(GameObject cam)
     {
