@@ -98,7 +98,7 @@ public class EnemyTankTurret : MonoBehaviour
         // The direction is negated because on this axis a negative local x angle raises the gun.
         direction = Mathf.Clamp(-direction, -1, 1);
 
-        float newX = elevator.localEulerAngles.x + direction * turnSpeed * Time.fixedDeltaTime;
+        float newX = elevator.localEulerAngles.x + direction * turnSpeed * Time.deltaTime;
 
         //Elevation is a special case because it is negative,
         //so we have to end up with a negative angle converted
@@ -117,7 +117,7 @@ public class EnemyTankTurret : MonoBehaviour
     {
         direction = Mathf.Clamp(direction, -1, 1);
 
-        float newY = rotator.localEulerAngles.y + direction * turnSpeed * Time.fixedDeltaTime;
+        float newY = rotator.localEulerAngles.y + direction * turnSpeed * Time.deltaTime;
 
         // Maps 0..360 to -180..180 so that limits such as -90..90 compare correctly.
         if (newY > 180)

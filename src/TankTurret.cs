@@ -122,7 +122,7 @@ public class TankTurret : MonoBehaviour
 		 // Direction is negated because raising the barrel means a negative x angle. The clamp
 		 // range is mirrored: min -5 and max 20 give -20 to 5.
 		 direction = Mathf.Clamp(-direction, -1f, 1f);
-        float angle = elevator.localEulerAngles.x + (direction * turnSpeed * Time.fixedDeltaTime);
+        float angle = elevator.localEulerAngles.x + (direction * turnSpeed * Time.deltaTime);
         // localEulerAngles come back in 0 to 360; 350 becomes -10 so the clamp works on signed
         // angles.
         if (angle > 180)
@@ -143,7 +143,7 @@ public class TankTurret : MonoBehaviour
     public virtual void Rotate(float direction)
     {
         direction = Mathf.Clamp(direction, -1f, 1f);
-        float angle = rotator.localEulerAngles.y + (direction * turnSpeed * Time.fixedDeltaTime);
+        float angle = rotator.localEulerAngles.y + (direction * turnSpeed * Time.deltaTime);
         if (angle > 180)
         {
             angle -= 360;

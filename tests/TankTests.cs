@@ -126,6 +126,24 @@ public class TankTests : EngineTest
     }
 
     [Fact]
+    public void BothTurretsTurnAtTheirTurnSpeedPerSecondAtAFrameRateAboveThePhysicsRate()
+    {
+        Level();
+        var enemy = Enemy(new Vector3(40, 0, 40)).GetComponent<EnemyTankTurret>();
+        Aim(1);
+        EngineHost.FrameTime = 0.01f;
+        EngineHost.Run(0.5f);
+        Assert.InRange(turret.rotator.localEulerAngles.y, 14, 16);
+        Assert.InRange(enemy.rotator.localEulerAngles.y, 14, 16);
+    }
+
+    public override void Dispose()
+    {
+        EngineHost.FrameTime = 0.02f;
+        base.Dispose();
+    }
+
+    [Fact]
     public void AnEnemyTankFollowsItsWaypointsAndStopsOnlyWithin70UnitsOfThePlayer()
     {
         Level();
