@@ -285,12 +285,12 @@ public class EnemyTankController : MonoBehaviour
 
 
 	/// <summary>
-	/// Uses fixedDeltaTime although it runs from Update, so the spin and texture scroll rates
-	/// follow the physics step, not the frame rate.
+	/// Runs from Update and steps by the frame's deltaTime, so the spin and texture scroll rates
+	/// do not depend on the frame rate.
 	/// </summary>
 	void UpdateWheels ()
 	{
-		float delta = Time.fixedDeltaTime;
+		float delta = Time.deltaTime;
 
 		foreach (WheelData w in wheels) {
 			if (w != null) {
@@ -373,7 +373,7 @@ public class EnemyTankController : MonoBehaviour
                    
 
                 }
-                // Turns rpm into degrees per step. At 60 rpm and a 0.02 s step, the wheel turns
+                // Turns rpm into degrees per frame. At 60 rpm and a 0.02 s frame, the wheel turns
                 // 60*360/60*0.02 = 7.2 degrees, wrapped into 0..360.
                 w.rotation = Mathf.Repeat(w.rotation + delta * w.col.rpm * 360.0f / 60.0f, 360f);
 				w.wheelTransform.localRotation = Quaternion.Euler (w.rotation, w.col.steerAngle, 90.0f);

@@ -307,7 +307,7 @@ void Update()
 
 	void UpdateWheels()
 	{
-		var delta = Time.fixedDeltaTime;
+		var delta = Time.deltaTime;
 		
 		foreach (var w in wheels)
 		{
