@@ -2,7 +2,7 @@ using UnityEngine;
  
 /// <summary>
 /// Aims the turret: the rotator yaws and the elevator pitches toward a target point chosen from the
-/// screen centre or from pointer axes.
+/// screen centre or from the pointer.
 /// </summary>
 public class TankTurret : MonoBehaviour
 {
@@ -122,7 +122,7 @@ public class TankTurret : MonoBehaviour
 		 // Direction is negated because raising the barrel means a negative x angle. The clamp
 		 // range is mirrored: min -5 and max 20 give -20 to 5.
 		 direction = Mathf.Clamp(-direction, -1f, 1f);
-        float angle = elevator.localEulerAngles.x + (direction * turnSpeed * Time.fixedDeltaTime);
+        float angle = elevator.localEulerAngles.x + (direction * turnSpeed * Time.deltaTime);
         // localEulerAngles come back in 0 to 360; 350 becomes -10 so the clamp works on signed
         // angles.
         if (angle > 180)
@@ -143,7 +143,7 @@ public class TankTurret : MonoBehaviour
     public virtual void Rotate(float direction)
     {
         direction = Mathf.Clamp(direction, -1f, 1f);
-        float angle = rotator.localEulerAngles.y + (direction * turnSpeed * Time.fixedDeltaTime);
+        float angle = rotator.localEulerAngles.y + (direction * turnSpeed * Time.deltaTime);
         if (angle > 180)
         {
             angle -= 360;
@@ -190,9 +190,8 @@ public class TankTurret : MonoBehaviour
         {
 
 
-            Vector3 mousePos = new Vector3(ControlFreak2.CF2Input.GetAxis("Mouse X"), ControlFreak2.CF2Input.GetAxis("Mouse Y"), 0);
-            // Axis values are used as screen coordinates, projected 45 units in front of the
-            // camera.
+            Vector3 mousePos = Input.mousePosition;
+            // The pointer's screen position is projected 45 units in front of the camera.
             mousePos.z = 45;
 
 

@@ -54,9 +54,12 @@ public class TankTests : EngineTest
         Assert.True(Speed() < -1);
         Assert.Equal(0, gun.RecoilForce);
 
-        // One axis alone does not drive: the tank brakes fully, idles once stopped and its gun
-        // recoils again.
+        // One axis alone drives on; with no input the tank brakes fully, idles once stopped and
+        // its gun recoils again.
         Drive(-1, 0);
+        EngineHost.Run(1);
+        Assert.True(Speed() < -1);
+        Drive(0, 0);
         EngineHost.Step(2);
         Assert.Equal(2 * tank.maxAccel, tank.rightChainCollider[0].brakeTorque);
         EngineHost.Run(4);
@@ -123,6 +126,24 @@ public class TankTests : EngineTest
     }
 
     [Fact]
+    public void BothTurretsTurnAtTheirTurnSpeedPerSecondAtAFrameRateAboveThePhysicsRate()
+    {
+        Level();
+        var enemy = Enemy(new Vector3(40, 0, 40)).GetComponent<EnemyTankTurret>();
+        Aim(1);
+        EngineHost.FrameTime = 0.01f;
+        EngineHost.Run(0.5f);
+        Assert.InRange(turret.rotator.localEulerAngles.y, 14, 16);
+        Assert.InRange(enemy.rotator.localEulerAngles.y, 14, 16);
+    }
+
+    public override void Dispose()
+    {
+        EngineHost.FrameTime = 0.02f;
+        base.Dispose();
+    }
+
+    [Fact]
     public void AnEnemyTankFollowsItsWaypointsAndStopsOnlyWithin70UnitsOfThePlayer()
     {
         Level();
@@ -134,14 +155,15 @@ public class TankTests : EngineTest
         for (int i = 0; i < 500 && Vector3.Distance(enemy.transform.position, target.transform.position) > 71; i++) EngineHost.Step();
         Assert.True(path.enabled);
 
-        EngineHost.Run(4);
+        // Within a second it stands: no motor torque is left pushing against the brakes.
+        EngineHost.Run(1);
         Assert.False(path.enabled);
         Assert.True(enemy.GetComponent<Rigidbody>().velocity.magnitude < 0.3f);
         Assert.InRange(Vector3.Distance(enemy.transform.position, target.transform.position), 60, 70);
     }
 
     [Fact]
-    public void AnEnemyTankFiresOncePerCooldownOnlyWhileItsBarrelRayMeetsThePlayer()
+    public void AnEnemyTankFiresOncePerCooldownOnlyWhileItsBarrelRayMeetsThePlayerWithin70Units()
     {
         Level();
         var enemy = Enemy(new Vector3(0, 0, 40));
@@ -154,6 +176,11 @@ public class TankTests : EngineTest
         Object.Destroy(wall);
         EngineHost.Run(4);
         Assert.Equal(2, Shells().Length);
+        Assert.Equal(2, EngineHost.Played.Count(p => p.clip.name == "Shoot" && p.source.gameObject == enemy.gameObject));
+
+        // The player drives out of its 70 units: it holds fire.
+        tank.transform.position = new Vector3(0, 0.65f, -50);
+        EngineHost.Run(7);
         Assert.Equal(2, EngineHost.Played.Count(p => p.clip.name == "Shoot" && p.source.gameObject == enemy.gameObject));
     }
 
@@ -232,12 +259,8 @@ public class TankTests : EngineTest
     static GameObject[] Shells() =>
         (Object.FindObjectsOfType(typeof(Rigidbody)) as Rigidbody[]).Select(r => r.gameObject).Where(g => g.name == "Shell(Clone)").ToArray();
 
-    /// <summary>The pointer axes at a point of the screen (as fractions of its size).</summary>
-    static void Aim(float x, float y = 0.5f)
-    {
-        EngineHost.SetAxis("Mouse X", x * Screen.width);
-        EngineHost.SetAxis("Mouse Y", y * Screen.height);
-    }
+    /// <summary>The pointer at a point of the screen (as fractions of its size).</summary>
+    static void Aim(float x, float y = 0.5f) => EngineHost.SetMousePosition(new Vector3(x * Screen.width, y * Screen.height));
 
     GameObject PlayerTank(GameObject cam)
     {
