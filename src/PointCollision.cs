@@ -47,8 +47,11 @@ public class PointCollision : MonoBehaviour
 			{
 				PlayerAutoTargetSight.Instance.DisableAutoTarget();
 			}
-			ForKillingMajor_RefofParent.transform.GetComponent<PointsCollection>().Points[PointsCollection.Index].gameObject.SetActive(true);
-			PointsCollection.Object = ForKillingMajor_RefofParent.transform.GetComponent<PointsCollection>().Points[PointsCollection.Index];
+			if(PointsCollection.Index < ForKillingMajor_RefofParent.transform.GetComponent<PointsCollection>().Points.Length)
+			{
+				ForKillingMajor_RefofParent.transform.GetComponent<PointsCollection>().Points[PointsCollection.Index].gameObject.SetActive(true);
+				PointsCollection.Object = ForKillingMajor_RefofParent.transform.GetComponent<PointsCollection>().Points[PointsCollection.Index];
+			}
 		}
 		
 		Objective_Which_Is_Completed.transform.parent.parent.gameObject.SetActive(true);

@@ -93,6 +93,29 @@ public class LevelEndTests : CombatTest
     }
 
     [Fact]
+    public void ShootingTheMajorOnTheLastPointShowsHisObjectiveDone()
+    {
+        PlayerPrefs.SetInt("WeaponSelectedIndex", 1);
+        var rig = new LevelRig();
+        GameObject done = ObjectivePanel();
+        PointCollision point = Objectives(done, Vector3.zero)[0];
+        point.ForKillingMajor_RefofParent = point.transform.parent.parent.gameObject;
+        // Raised to meet the rifle's ray; the point goes with him.
+        GameObject major = Soldier("Major", new Vector3(0.3f, 1.5f, 10));
+        Stats(major).MainObjective = true;
+        point.transform.SetParent(major.transform, false);
+        var fire = Obj("FireButton").AddComponent<FireButton>();
+        EngineHost.Step(2);
+
+        fire.OnPointerDown(null);
+        EngineHost.Run(1);
+        fire.OnPointerUp(null);
+        Assert.True(Stats(major).health <= 0);
+        Assert.True(done.transform.GetChild(0).gameObject.activeInHierarchy);
+        Assert.True(PointsCollection.Brake);
+    }
+
+    [Fact]
     public void LastPointWithHostagesFreesThemAndCompletesTheLevel()
     {
         PlayerPrefs.SetInt("LevelSelected", 7);
