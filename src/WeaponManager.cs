@@ -193,12 +193,15 @@ public class WeaponManager : MonoBehaviour
 
     public void SwitchWeaponWithTargetWeapon(WeaponManager.WeaponReferenceBase targetWeapon)
     {
-        // The outgoing weapon needs ikHolder and twoHandedWeapon set, because they are
-        // dereferenced without a null check.
+        // The outgoing weapon needs twoHandedWeapon set, because it is dereferenced without a null
+        // check.
         if(currentWeapon != null && currentWeapon.weaponModel != null)
         {
             currentWeapon.weaponModel.SetActive(false);
-            currentWeapon.ikHolder.SetActive(false);
+            if (currentWeapon.ikHolder != null)
+            {
+                currentWeapon.ikHolder.SetActive(false);
+            }
             if (currentWeapon.twoHandedWeapon.weaponModel != null)
             {
                 currentWeapon.twoHandedWeapon.weaponModel.SetActive(false);

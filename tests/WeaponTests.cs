@@ -91,6 +91,8 @@ public class WeaponTests : EngineTest
     {
         Level(1);
         rig.Weapons.Weapons.Add(rig.Weapon("Bozoka", 1, 1, 1, true));
+        // Without an IK holder, as the switch allows: switching away from it works too.
+        rig.Weapons.Weapons[2].ikHolder = null;
         // Laid out beyond the sight triggers under the player; moved onto the player later.
         GameObject pickup = Pickup("BozokaPickup", new Vector3(0, 1, 40));
         pickup.AddComponent<EquibWeapon>().WeaponIndex = 2;
