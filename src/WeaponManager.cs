@@ -135,10 +135,8 @@ public class WeaponManager : MonoBehaviour
             // is visible afterwards.
             DisableAllWeapons();
         // Weapons[0] is always in AvailableWeapons at index 0, and a saved choice of 1 to 6 is
-        // appended at index 1. WeaponIndex then still holds the list index into Weapons, so it is
-        // only a valid AvailableWeapons index for 0 or 1. Larger values fall back to 0 in
-        // SwitchWeapon.
-        SwitchWeapon(WeaponIndex);
+        // appended at index 1, so the last available weapon is the chosen one.
+        SwitchWeapon(AvailableWeapons.Count - 1);
         ButtonController.NextWeapon = true;
     }
 

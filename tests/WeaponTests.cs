@@ -10,10 +10,10 @@ public class WeaponTests : EngineTest
     FireButton fire;
 
     /// <summary>The level laid out with the weapon chosen in the menu and an on-screen fire button.</summary>
-    void Level(int chosen)
+    void Level(int chosen, bool mobile = true)
     {
         PlayerPrefs.SetInt("WeaponSelectedIndex", chosen);
-        rig = new LevelRig();
+        rig = new LevelRig(mobile);
         fire = new GameObject("FireButton").AddComponent<FireButton>();
     }
 
@@ -84,6 +84,15 @@ public class WeaponTests : EngineTest
         rig.Buttons.WatchAddButton();
         Assert.Equal("5/5", Hud);
         Assert.False(rig.Buttons.WatchAddButtonObj.activeSelf);
+    }
+
+    [Fact]
+    public void OnTheDesktopTooTheThirdWeaponChosenIsEquipped()
+    {
+        Level(2, false);
+        rig.Weapons.Weapons.Add(rig.Weapon("M14", 5, 5, 0.1f, true));
+        EngineHost.Step(2);
+        Assert.Equal("M14", Current.weaponID);
     }
 
     [Fact]
