@@ -71,6 +71,7 @@ public class RocketLauncher : MonoBehaviour
 				col.transform.parent.GetComponent<DestroyTank>().DestroyedTank();
 				col.transform.parent.GetComponent<bl_MiniMapItem>().DestroyItem(true);
 				Destroy(col.transform.parent.gameObject);
+				Destroy(gameObject);
 			}
 		}
 		else if (col.gameObject.tag == "Flak88")
@@ -166,6 +167,7 @@ public class RocketLauncher : MonoBehaviour
 				col.transform.parent.GetComponent<DestroyTank>().DestroyedTank();
 				col.transform.parent.GetComponent<bl_MiniMapItem>().DestroyItem(true);
 				Destroy(col.transform.parent.gameObject);
+				Destroy(gameObject);
 			}
 
 		}

@@ -88,17 +88,15 @@ public class RocketTests : CombatTest
         Assert.False(tank);
         Assert.Equal(1, count.Counter);
         Assert.Equal("1", count.EnemyLeft.text);
-        Assert.Equal(1, Rockets());
+        Assert.Equal(0, Rockets());
 
-        // The first rocket, stopped by the tank, flies on before the gun is shown where it stood.
-        EngineHost.Run(0.5f);
         flak.SetActive(true);
         Shoot(rig);
         Assert.False(flak);
         Assert.Equal(0, count.Counter);
         Assert.True(count.ObjectiveKillAllEnemies.transform.GetChild(1).gameObject.activeInHierarchy);
         Assert.True(count.CollisionPoint.activeSelf);
-        Assert.Equal(1, Rockets());
+        Assert.Equal(0, Rockets());
 
         GameObject model = Target("Model", null, 18, "Untagged");
         model.GetComponent<BoxCollider>().isTrigger = true;
@@ -108,9 +106,12 @@ public class RocketTests : CombatTest
         Shoot(rig);
         Assert.False(model.activeSelf);
         Assert.True(broken.DestroyBody.activeInHierarchy);
-        Assert.Equal(1, Rockets());
+        Assert.Equal(0, Rockets());
 
-        EngineHost.Run(6.1f);
+        // A rocket that hits nothing.
+        Shoot(rig);
+        Assert.Equal(1, Rockets());
+        EngineHost.Run(7.6f);
         Assert.Equal(0, Rockets());
     }
 }
