@@ -36,7 +36,7 @@ public class InteractiveObject : MonoBehaviour
 	/// </summary>
 	void CalculateClosestInteractiveObject() //calculate the closest instance of character interaction to the collider
 	{
-		float distance = 0;
+		float distance = Mathf.Infinity;
 
 		// Distance is measured from this object's transform position, not from the trigger
 		// collider's bounds.

@@ -219,6 +219,15 @@ public class EffectsAndAdsTests : EngineTest
         EngineHost.Step(2);
         Assert.Empty(io.availableCharacterInteractions);
         Assert.Null(io.closestCharacterInteraction);
+
+        // The first listed character destroyed inside the trigger: the next one is chosen.
+        near.transform.position = new Vector3(-2, 0, 0);
+        EngineHost.Step();
+        CharacterInteraction late = Character(4);
+        EngineHost.Step();
+        Object.Destroy(near.gameObject);
+        EngineHost.Step(2);
+        Assert.Same(late, io.closestCharacterInteraction);
     }
 
     /// <summary>A character that can interact, with a kinematic body, at x along the seat's side.</summary>
