@@ -23,8 +23,8 @@ public abstract class FollowTarget : MonoBehaviour
     {
         if (autoTargetPlayer) 
         {
-            // Looks again when the target is missing or inactive. FindTargetPlayer only searches
-            // while target is null, so an inactive target is kept.
+            // Looks again when the target is missing or inactive; an inactive target is kept until
+            // another active player is found.
             if (target == null || !target.gameObject.activeSelf) FindTargetPlayer(); // The target still hasn't been spawned, try finding the target again.
         }
 
@@ -36,7 +36,7 @@ public abstract class FollowTarget : MonoBehaviour
     public void FindTargetPlayer()
     {
 
-        if (target == null)
+        if (target == null || !target.gameObject.activeSelf)
         {
             GameObject go = GameObject.FindGameObjectWithTag("Player");
             if (go) {

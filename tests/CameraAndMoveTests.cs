@@ -61,6 +61,14 @@ public class CameraAndMoveTests : EngineTest
         Assert.Equal(Vector3.zero, Pivot.localPosition);
         Assert.False(rig.Buttons.CameraZoomCollider.activeSelf);
         Assert.Equal(rig.Buttons.ZoomIn, rig.Buttons.ZoomButtonObj.GetComponent<Image>().sprite);
+
+        // The player deactivated and another one spawned: the camera follows the new one.
+        rig.Player.SetActive(false);
+        var spawned = new GameObject("NewPlayer") { tag = "Player" };
+        spawned.transform.position = new Vector3(0, 1, 0);
+        spawned.AddComponent<Rigidbody>().useGravity = false;
+        EngineHost.Step(60);
+        Assert.True(Vector3.Distance(rig.CameraRig.transform.position, spawned.transform.position) < 0.1f);
     }
 
     [Fact]
