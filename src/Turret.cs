@@ -222,7 +222,7 @@ public class Turret : MonoBehaviour {
 
             if (gameObject.tag == "Flak88" && ExplosionParticle != null)
             {
-                GameObject GO = (GameObject)Instantiate(ExplosionParticle, hit[i].transform.position, hit[i].transform.rotation);
+                GameObject GO = (GameObject)Instantiate(ExplosionParticle, hit[i].point, hit[i].transform.rotation);
 
             }
 

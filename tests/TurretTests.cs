@@ -31,6 +31,7 @@ public class TurretTests : CombatTest
         var rig = new LevelRig();
         GameOverAndCompleteHandler ends = Ends();
         Turret flak = Gun(new Vector3(0, 0, 12), 180, "Flak88");
+        flak.ExplosionParticle = EngineHost.Prefab("Blast");
         GameObject guard = Soldier("Guard", new Vector3(5, 1, 14));
         EngineHost.Step(3);
         Assert.Equal(rig.Player.transform, flak.target);
@@ -41,6 +42,10 @@ public class TurretTests : CombatTest
         Assert.True(rig.BloodEffect.activeSelf);
         Assert.Equal(Stats(rig.Player), guard.GetComponent<EnemyAI>().target);
         Assert.InRange(rig.Health.HealthBar.fillAmount, 0.3f, 0.75f);   // 0.3 a Flak88 hit, the guard's 0.02
+        // The blast stands where the shot's ray meets the player, not at his centre.
+        Vector3 gun = flak.transform.position + Vector3.up * 1.1f;
+        Physics.Raycast(gun, rig.Player.transform.position + Vector3.up - gun, out RaycastHit shot);
+        Assert.Contains(Object.FindObjectsOfType(typeof(Transform)) as Transform[], t => t.name == "Blast(Clone)" && Vector3.Distance(t.position, shot.point) < 0.01f);
 
         rig.Health.HealthBar.fillAmount = 0.25f;
         EngineHost.Run(3);
