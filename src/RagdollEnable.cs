@@ -46,7 +46,7 @@ public class RagdollEnable : MonoBehaviour
     {
         foreach (Rigidbody ridi in rigRigidbodies)
         {
-            ridi.isKinematic = false;
+            ridi.isKinematic = true;
         }
     }
 }
