@@ -65,16 +65,15 @@ public class FreeCameraLook : Pivot
         else if(OnlyOnce2)
         {
             
-            // Each frame, the yaw target moves one whole degree toward the side the target is on,
-            // so the camera keeps sweeping instead of settling. FalseOnlyOnce stops the swing
-            // until the lock clears.
+            // The camera eases toward the target, and lookAngle keeps its yaw so free look goes on
+            // from there. FalseOnlyOnce stops the swing until the lock clears.
             Vector3 relative = PlayerAutoTargetSight.Instance.AutoTargetObj.transform.position - transform.position;
-            lookAngle += AngleDir(transform.forward, relative);
             Quaternion lookAtRotation = Quaternion.LookRotation(relative);
 
             // Only the yaw from the lerp is kept, so pitch and roll stay at zero.
-            Vector3 finalRotation= Quaternion.Lerp(transform.rotation, Quaternion.Euler(0, lookAngle, 0), Time.deltaTime * turnSpeed).eulerAngles;
+            Vector3 finalRotation= Quaternion.Lerp(transform.rotation, lookAtRotation, Time.deltaTime * turnSpeed).eulerAngles;
             transform.rotation = Quaternion.Euler(0, finalRotation.y, 0);
+            lookAngle = finalRotation.y;
             if(OnlyOnce)
             {
                 OnlyOnce = false;
