@@ -10,10 +10,10 @@ public class WeaponTests : EngineTest
     FireButton fire;
 
     /// <summary>The level laid out with the weapon chosen in the menu and an on-screen fire button.</summary>
-    void Level(int chosen)
+    void Level(int chosen, bool mobile = true)
     {
         PlayerPrefs.SetInt("WeaponSelectedIndex", chosen);
-        rig = new LevelRig();
+        rig = new LevelRig(mobile);
         fire = new GameObject("FireButton").AddComponent<FireButton>();
     }
 
@@ -87,10 +87,21 @@ public class WeaponTests : EngineTest
     }
 
     [Fact]
+    public void OnTheDesktopTooTheThirdWeaponChosenIsEquipped()
+    {
+        Level(2, false);
+        rig.Weapons.Weapons.Add(rig.Weapon("M14", 5, 5, 0.1f, true));
+        EngineHost.Step(2);
+        Assert.Equal("M14", Current.weaponID);
+    }
+
+    [Fact]
     public void PickedUpRocketLauncherIsEquippedFiresARocketAndAnAmmoPickupRefillsEveryWeapon()
     {
         Level(1);
         rig.Weapons.Weapons.Add(rig.Weapon("Bozoka", 1, 1, 1, true));
+        // Without an IK holder, as the switch allows: switching away from it works too.
+        rig.Weapons.Weapons[2].ikHolder = null;
         // Laid out beyond the sight triggers under the player; moved onto the player later.
         GameObject pickup = Pickup("BozokaPickup", new Vector3(0, 1, 40));
         pickup.AddComponent<EquibWeapon>().WeaponIndex = 2;
