@@ -163,27 +163,27 @@ public class ButtonController : MonoBehaviour {
     }
     public void AmmoPickup()
     {
-        for (int i = 0; i < WeaponManager.Instance.GetComponent<WeaponManager>().AvailableWeapons.Count; i++)
+        for (int i = 0; i < WeaponManager.Instance.AvailableWeapons.Count; i++)
         {
-            int BulletInClip = WeaponManager.Instance.GetComponent<WeaponManager>().AvailableWeapons[i].weaponStats.maxBullets;
-            int TotalAmmo = WeaponManager.Instance.GetComponent<WeaponManager>().AvailableWeapons[i].maxAmmo;
-            if (WeaponManager.Instance.GetComponent<WeaponManager>().AvailableWeapons[i].weaponID != "Bozoka")
+            int BulletInClip = WeaponManager.Instance.AvailableWeapons[i].weaponStats.maxBullets;
+            int TotalAmmo = WeaponManager.Instance.AvailableWeapons[i].maxAmmo;
+            if (WeaponManager.Instance.AvailableWeapons[i].weaponID != "Bozoka")
             {
-                WeaponManager.Instance.GetComponent<WeaponManager>().AvailableWeapons[i].weaponStats.curBullets = BulletInClip;
-                WeaponManager.Instance.GetComponent<WeaponManager>().AvailableWeapons[i].carryingAmmo = TotalAmmo;
+                WeaponManager.Instance.AvailableWeapons[i].weaponStats.curBullets = BulletInClip;
+                WeaponManager.Instance.AvailableWeapons[i].carryingAmmo = TotalAmmo;
             }
-            else if (WeaponManager.Instance.GetComponent<WeaponManager>().AvailableWeapons[i].weaponID == "Bozoka")
+            else if (WeaponManager.Instance.AvailableWeapons[i].weaponID == "Bozoka")
             {
                 // The "Bozoka" weapon always gets exactly one round loaded and one carried, and
                 // its model is shown again.
-                WeaponManager.Instance.GetComponent<WeaponManager>().AvailableWeapons[i].weaponStats.curBullets = 1;
-                WeaponManager.Instance.GetComponent<WeaponManager>().AvailableWeapons[i].carryingAmmo = 1;
+                WeaponManager.Instance.AvailableWeapons[i].weaponStats.curBullets = 1;
+                WeaponManager.Instance.AvailableWeapons[i].carryingAmmo = 1;
 
                 HandleShooting.Instance.RPGModel.gameObject.SetActive(true);
             }
         }
         // Updates the ammo display once, after every weapon has been refilled.
-        WeaponManager.Instance.GetComponent<WeaponManager>().UpdateCanvasBullets();
+        WeaponManager.Instance.UpdateCanvasBullets();
     }
     public void NextButton()
     {
@@ -488,7 +488,7 @@ public class ButtonController : MonoBehaviour {
         CameraObj.GetComponent<CameraFilterPack_Blur_Bloom>().enabled = false;
         SlowMotionSoundEffect.Instance.SlowEnd();
         Time.timeScale = 1;
-        AnimationControl.Instance.anim.speed = 1; ;
+        AnimationControl.Instance.anim.speed = 1;
         TimeSlow = false;
         GettingAllTheAudioclips.Instance.EffectSound();
     }

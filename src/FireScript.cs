@@ -84,14 +84,14 @@ public class FireScript : MonoBehaviour
             if (!TankButtonHandler.Instance.aimButtoninfo.Aim)
             {
                 print("No Aim");
-                inProjectile = Instantiate(projectile, bulletSpawnPosition.transform.position, bulletSpawnPosition.transform.rotation) as GameObject;
+                inProjectile = Instantiate(projectile, bulletSpawnPosition.transform.position, bulletSpawnPosition.transform.rotation);
 
             }
             else
             {
              print("Aim");
                    
-                inProjectile = Instantiate(projectile, TankButtonHandler.Instance.aimButtoninfo.CameraObj.transform.position, TankButtonHandler.Instance.aimButtoninfo.CameraObj.transform.rotation) as GameObject;
+                inProjectile = Instantiate(projectile, TankButtonHandler.Instance.aimButtoninfo.CameraObj.transform.position, TankButtonHandler.Instance.aimButtoninfo.CameraObj.transform.rotation);
             }
             inProjectile.GetComponent<Rigidbody>().AddForce(inProjectile.transform.forward * force, ForceMode.Impulse);
             // coolingdown is set here and never cleared in this class, so another script has to

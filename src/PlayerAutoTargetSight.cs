@@ -73,7 +73,7 @@ public class PlayerAutoTargetSight : MonoBehaviour
                 CursorObj.gameObject.SetActive(false);
                 AutoTargetObj = target;
                 TargetCursor.gameObject.SetActive(true);
-                TargetCursor.transform.position = AutoTargetObj.transform.gameObject.transform.position + new Vector3(0, 1, 0);
+                TargetCursor.transform.position = AutoTargetObj.transform.position + Vector3.up;
                 // Parenting makes the cursor follow the target between frames; it must be
                 // unparented before the target is destroyed or disabled, which OutOfSight and
                 // DisableAutoTarget do.

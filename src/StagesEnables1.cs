@@ -316,9 +316,9 @@ public class StagesEnables1 : MonoBehaviour
 	/// </summary>
 	void ChaneOpacity(Transform Obj)
 	{
-		Color c2 = Obj.GetComponent<GUITexture>().GetComponent<GUITexture>().color;
+		Color c2 = Obj.GetComponent<GUITexture>().color;
 		c2.a = 0.4f;
-		Obj.GetComponent<GUITexture>().GetComponent<GUITexture>().color = c2;
+		Obj.GetComponent<GUITexture>().color = c2;
 	}
 
 

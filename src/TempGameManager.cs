@@ -67,7 +67,7 @@ public class TempGameManager : MonoBehaviour
     {
         // With no argument, GetComponentsInChildren skips inactive children. Colliders under a
         // disabled child are therefore never marked.
-        MeshCollider[] col = (MeshCollider[])obj.GetComponentsInChildren<MeshCollider>();
+        MeshCollider[] col = obj.GetComponentsInChildren<MeshCollider>();
         for(int i=0 ;i<col.Length;i++)
         {
             // The flag is set on the GameObject that holds the collider, so every other component

@@ -222,7 +222,7 @@ public class Turret : MonoBehaviour {
 
             if (gameObject.tag == "Flak88" && ExplosionParticle != null)
             {
-                GameObject GO = (GameObject)Instantiate(ExplosionParticle, hit[i].point, hit[i].transform.rotation);
+                Instantiate(ExplosionParticle, hit[i].point, hit[i].transform.rotation);
 
             }
 
@@ -325,7 +325,7 @@ public class Turret : MonoBehaviour {
 
         // The extra up vector lifts the ray above the target's pivot; the hit only counts when it
         // is a CharacterStats on layer 11 that the mask allows.
-        if (Physics.Raycast(gunPosition, targetDir + Vector3.up, out hit, Mathf.Infinity, (int)layer))
+        if (Physics.Raycast(gunPosition, targetDir + Vector3.up, out hit, Mathf.Infinity, layer))
         {
             if (hit.transform.GetComponent<CharacterStats>())
                 if (target)

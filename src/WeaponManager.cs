@@ -161,8 +161,7 @@ public class WeaponManager : MonoBehaviour
         print("Desired Index: " + desiredIndex + "\nWeaponIndex: " + WeaponIndex);
         // This lookup only searches AvailableWeapons and returns the first match by weaponID. Two
         // entries with the same ID resolve to the earlier one.
-        WeaponManager.WeaponReferenceBase currentWeapon = ReturnWeaponWithID(AvailableWeapons[desiredIndex].weaponID);
-        SwitchWeaponWithTargetWeapon(currentWeapon);
+        SwitchWeaponWithTargetWeapon(ReturnWeaponWithID(AvailableWeapons[desiredIndex].weaponID));
         WeaponIndex = desiredIndex;
     }
 
@@ -346,8 +345,7 @@ public class WeaponManager : MonoBehaviour
     {
         // This re-runs the full switch on the current weapon. As a result it also replays the
         // change animation, since FirstTime is already false.
-        WeaponManager.WeaponReferenceBase currentWeapon = ReturnWeaponWithID(AvailableWeapons[WeaponIndex].weaponID);
-        SwitchWeaponWithTargetWeapon(currentWeapon);
+        SwitchWeaponWithTargetWeapon(ReturnWeaponWithID(AvailableWeapons[WeaponIndex].weaponID));
         CanvasWeaponText.GetComponent<Text>().text = ReturnCurrentWeapon().weaponStats.curBullets + "/" + ReturnCurrentWeapon().carryingAmmo;
     }
 
