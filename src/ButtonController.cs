@@ -154,7 +154,7 @@ public class ButtonController : MonoBehaviour {
             else
             {
                 ZoomButtonObj.GetComponent<Image>().sprite = ZoomIn;
-                CameraObj.transform.parent.transform.localPosition = new Vector3(0, 0, 0);
+                CameraObj.transform.parent.transform.localPosition = Vector3.zero;
                 CameraZoomCollider.gameObject.SetActive(false);
 
                 Zoom = false;
@@ -398,7 +398,7 @@ public class ButtonController : MonoBehaviour {
             // back.
             if (Zoom)
             {
-                CameraObj.transform.parent.transform.localPosition = new Vector3(0, 0, 0);
+                CameraObj.transform.parent.transform.localPosition = Vector3.zero;
                 CameraZoomCollider.gameObject.SetActive(false);
             }
 

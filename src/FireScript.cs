@@ -141,7 +141,7 @@ public class FireScript : MonoBehaviour
     {
         if (originalPos)
         {
-            Vector3 t = new Vector3(0,0 , 0);
+            Vector3 t = Vector3.zero;
             if (Vector3.Distance(Body.transform.localEulerAngles, t) > .01f)
             {
                 Body.transform.localEulerAngles = Vector3.Lerp(Body.transform.localEulerAngles, t, Time.deltaTime * 5);

@@ -370,13 +370,13 @@ public class TempGameManager : MonoBehaviour
     /// </summary>
     void Env1Instantiation()
     {
-        GameObject newEnv1 = Instantiate(InstantiateEnv1, new Vector3(0, 0, 0), transform.rotation);
+        GameObject newEnv1 = Instantiate(InstantiateEnv1, Vector3.zero, transform.rotation);
         // Assigning transform.parent keeps the world pose, so the local values are reset
         // afterwards to line the copy up with the parent.
         newEnv1.transform.parent = Env1.transform;
         newEnv1.transform.localPosition = Vector3.zero;
         newEnv1.transform.localEulerAngles = Vector3.zero;
-        newEnv1.transform.localScale = new Vector3(1, 1, 1);
+        newEnv1.transform.localScale = Vector3.one;
     }
 
     /// <summary>
@@ -385,11 +385,11 @@ public class TempGameManager : MonoBehaviour
     /// </summary>
     void Env2Instantiation()
     {
-        GameObject newEnv2 = Instantiate(InstantiateEnv2, new Vector3(0, 0, 0), transform.rotation);
+        GameObject newEnv2 = Instantiate(InstantiateEnv2, Vector3.zero, transform.rotation);
         newEnv2.transform.parent = Env2Parent.transform;
         newEnv2.transform.localPosition = Vector3.zero;
         newEnv2.transform.localEulerAngles = Vector3.zero;
-        newEnv2.transform.localScale = new Vector3(1, 1, 1);
+        newEnv2.transform.localScale = Vector3.one;
     }
 
     /// <summary>
@@ -398,11 +398,11 @@ public class TempGameManager : MonoBehaviour
     /// </summary>
     void Env3Instantiation()
     {
-        GameObject newEnv3 = Instantiate(InstantiateEnv3, new Vector3(0, 0, 0), transform.rotation);
+        GameObject newEnv3 = Instantiate(InstantiateEnv3, Vector3.zero, transform.rotation);
         newEnv3.transform.parent = Env3Parent.transform;
         newEnv3.transform.localPosition = Vector3.zero;
         newEnv3.transform.localEulerAngles = Vector3.zero;
-        newEnv3.transform.localScale = new Vector3(1, 1, 1);
+        newEnv3.transform.localScale = Vector3.one;
     }
 
     /// <summary>

@@ -296,7 +296,7 @@ public class TutorialHandling : MonoBehaviour {
                 // behind and beside the player; it is unparented after the player moves, so it
                 // keeps its own world position.
                 DogScript.Instance.transform.parent = PlayerControl.Instance.transform;
-                DogScript.Instance.transform.position = new Vector3(0, 0, 0);
+                DogScript.Instance.transform.position = Vector3.zero;
                 DogScript.Instance.transform.localPosition = new Vector3(-0.549f, 0, -1.564f);
                 // Moves the player to a set spot for the dog attack step, which turns on the enemy
                 // shown above.
