@@ -324,20 +324,20 @@ public class ButtonController : MonoBehaviour {
     public void RemoveFromDogSigth(GameObject obj)
     {
         // obj must carry a CharacterStats, or the GetComponent result is null and this throws.
-        GameObject targetScript = obj.transform.GetComponent<CharacterStats>().gameObject;
+        GameObject enemy = obj.transform.GetComponent<CharacterStats>().gameObject;
 
-        if (targetScript.gameObject == DogScript.Instance.Target)
+        if (enemy == DogScript.Instance.Target)
         {
             DogScript.Instance.Target = null;
         }
-        if (targetScript.gameObject == DogSigth.Instance.DogTarget)
+        if (enemy == DogSigth.Instance.DogTarget)
         {
             DogSigth.Instance.DogTarget = null;
         }
         // The dog's tracking list is static, so removal affects every DogSigth.
-        if (DogSigth.trackingTargets.Contains(targetScript.GetComponent<CharacterStats>()))
+        if (DogSigth.trackingTargets.Contains(enemy.GetComponent<CharacterStats>()))
         {
-            DogSigth.trackingTargets.Remove(targetScript.GetComponent<CharacterStats>());
+            DogSigth.trackingTargets.Remove(enemy.GetComponent<CharacterStats>());
         }
     }
     public void SettingSlider()
@@ -428,9 +428,8 @@ public class ButtonController : MonoBehaviour {
     {
         // The charge count lives only in the child Text label. int.Parse throws if the label is
         // not a whole number.
-        string i = TimeButtonObj.transform.GetChild(0).GetComponent<Text>().text;
-        int b = int.Parse(i);
-        if (b > 0)
+        int charges = int.Parse(TimeButtonObj.transform.GetChild(0).GetComponent<Text>().text);
+        if (charges > 0)
         {
             if (!TimeSlow)
             {
@@ -443,8 +442,8 @@ public class ButtonController : MonoBehaviour {
 
                 // One charge is used only when slow motion starts; ending it early gives nothing
                 // back.
-                b -= 1;
-                TimeButtonObj.transform.GetChild(0).GetComponent<Text>().text = b.ToString();
+                charges -= 1;
+                TimeButtonObj.transform.GetChild(0).GetComponent<Text>().text = charges.ToString();
                 TImeSlowButtonPressed = true;
                 TimeSlowFunction();
             }

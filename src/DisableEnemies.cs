@@ -6,9 +6,9 @@ public class DisableEnemies : MonoBehaviour
     void Awake()
     {
         // With a zero delay the call still waits for a later frame, not this Awake.
-        Invoke("DeactiveFunc", 0);
+        Invoke("SetInstance", 0);
     }
-    void DeactiveFunc()
+    void SetInstance()
     {
         if (gameObject.activeInHierarchy)
         {

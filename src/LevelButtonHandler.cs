@@ -36,100 +36,100 @@ public class LevelButtonHandler : MonoBehaviour {
 		// panels unchanged.
 		if (StagesSelectionWithAnimation.Counter == 1) {
 			if (PlayerPrefs.GetInt ("Level1Completed") == 1) {
-				ShowInterstitial_Ad ();
+				ShowWeaponSelection ();
 				PlayerPrefs.SetInt ("LevelSelected", 2);
 				// LevelName is always "Level", so only LevelSelected tells the levels apart.
 				PlayerPrefs.SetString ("LevelName", "Level");
 			}
 		} else if (StagesSelectionWithAnimation.Counter == 2) {
 			if (PlayerPrefs.GetInt ("Level2Completed") == 1) {
-				ShowInterstitial_Ad ();
+				ShowWeaponSelection ();
 				PlayerPrefs.SetInt ("LevelSelected", 3);
 				PlayerPrefs.SetString ("LevelName", "Level");
 			}
 		} else if (StagesSelectionWithAnimation.Counter == 3) {
 			if (PlayerPrefs.GetInt ("Level3Completed") == 1) {
-				ShowInterstitial_Ad ();
+				ShowWeaponSelection ();
 				PlayerPrefs.SetInt ("LevelSelected", 4);
 				PlayerPrefs.SetString ("LevelName", "Level");
 			}
 		} else if (StagesSelectionWithAnimation.Counter == 4) {
 			if (PlayerPrefs.GetInt ("Level4Completed") == 1) {
-				ShowInterstitial_Ad ();
+				ShowWeaponSelection ();
 				PlayerPrefs.SetInt ("LevelSelected", 5);
 				PlayerPrefs.SetString ("LevelName", "Level");
 			}
 		} else if (StagesSelectionWithAnimation.Counter == 5) {
 			if (PlayerPrefs.GetInt ("Level5Completed") == 1) {
-				ShowInterstitial_Ad ();
+				ShowWeaponSelection ();
 				PlayerPrefs.SetInt ("LevelSelected", 6);
 				PlayerPrefs.SetString ("LevelName", "Level");
 			}
 		} else if (StagesSelectionWithAnimation.Counter == 6) {
 			if (PlayerPrefs.GetInt ("Level6Completed") == 1) {
-				ShowInterstitial_Ad ();
+				ShowWeaponSelection ();
 				PlayerPrefs.SetInt ("LevelSelected", 7);
 				PlayerPrefs.SetString ("LevelName", "Level");
 			}
 		} else if (StagesSelectionWithAnimation.Counter == 7) {
 			if (PlayerPrefs.GetInt ("Level7Completed") == 1) {
-				ShowInterstitial_Ad ();
+				ShowWeaponSelection ();
 				PlayerPrefs.SetInt ("LevelSelected", 8);
 				PlayerPrefs.SetString ("LevelName", "Level");
 			}
 		} else if (StagesSelectionWithAnimation.Counter == 8) {
 			if (PlayerPrefs.GetInt ("Level8Completed") == 1) {
-				ShowInterstitial_Ad ();
+				ShowWeaponSelection ();
 				PlayerPrefs.SetInt ("LevelSelected", 9);
 				PlayerPrefs.SetString ("LevelName", "Level");
 			}
 		} else if (StagesSelectionWithAnimation.Counter == 9) {
 			if (PlayerPrefs.GetInt ("Level9Completed") == 1) {
-				ShowInterstitial_Ad ();
+				ShowWeaponSelection ();
 				PlayerPrefs.SetInt ("LevelSelected", 10);
 				PlayerPrefs.SetString ("LevelName", "Level");
 			}
 
 		} else if (StagesSelectionWithAnimation.Counter == 10) {
 			if (PlayerPrefs.GetInt ("Level10Completed") == 1) {
-				ShowInterstitial_Ad ();
+				ShowWeaponSelection ();
 				PlayerPrefs.SetInt ("LevelSelected", 11);
 				PlayerPrefs.SetString ("LevelName", "Level");
 			}
 		} else if (StagesSelectionWithAnimation.Counter == 11) {
 			if (PlayerPrefs.GetInt ("Level11Completed") == 1) {
-				ShowInterstitial_Ad ();
+				ShowWeaponSelection ();
 				PlayerPrefs.SetInt ("LevelSelected", 12);
 				PlayerPrefs.SetString ("LevelName", "Level");
 			}
 
 		} else if (StagesSelectionWithAnimation.Counter == 12) {
 			if (PlayerPrefs.GetInt ("Level12Completed") == 1) {
-				ShowInterstitial_Ad ();
+				ShowWeaponSelection ();
 				PlayerPrefs.SetInt ("LevelSelected", 13);
 				PlayerPrefs.SetString ("LevelName", "Level");
 			}
 		} else if (StagesSelectionWithAnimation.Counter == 13) {
 			if (PlayerPrefs.GetInt ("Level13Completed") == 1) {
-				ShowInterstitial_Ad ();
+				ShowWeaponSelection ();
 				PlayerPrefs.SetInt ("LevelSelected", 14);
 				PlayerPrefs.SetString ("LevelName", "Level");
 			}
 		} else if (StagesSelectionWithAnimation.Counter == 14) {
 			if (PlayerPrefs.GetInt ("Level14Completed") == 1) {
-				ShowInterstitial_Ad ();
+				ShowWeaponSelection ();
 				PlayerPrefs.SetInt ("LevelSelected", 15);
 				PlayerPrefs.SetString ("LevelName", "Level");
 			}
 		} else if (StagesSelectionWithAnimation.Counter == 15) {
 			if (PlayerPrefs.GetInt ("Level15Completed") == 1) {
-				ShowInterstitial_Ad ();
+				ShowWeaponSelection ();
 				PlayerPrefs.SetInt ("LevelSelected", 16);
 				PlayerPrefs.SetString ("LevelName", "Level");
 			}
 		}
 		else if (StagesSelectionWithAnimation.Counter == 0) {
-				ShowInterstitial_Ad ();
+				ShowWeaponSelection ();
 				PlayerPrefs.SetInt ("LevelSelected", 1);
 				PlayerPrefs.SetString ("LevelName", "Level");
 		}
@@ -151,7 +151,7 @@ public class LevelButtonHandler : MonoBehaviour {
 	/// Switches from level selection to weapon selection. Both panels' fades are reset so each
 	/// starts from alpha 0.
 	/// </summary>
-	private void ShowInterstitial_Ad()
+	private void ShowWeaponSelection()
 	{
 		CanvasPanelHandler.Instance.WeaponSelection.gameObject.SetActive (true);
 		CanvasPanelHandler.Instance.LevelSelection.gameObject.SetActive (false);

@@ -118,14 +118,14 @@ public class PlayerAutoTargetSight : MonoBehaviour
             for (int i = 1; i < trackingTargets.Count; i++)
             {
 
-                float bestDistance = Vector3.Distance(trackingTargets[i].transform.position, PlayerControl.Instance.transform.position);
+                float distance = Vector3.Distance(trackingTargets[i].transform.position, PlayerControl.Instance.transform.position);
 
-                if (closestDistance > bestDistance)
+                if (closestDistance > distance)
                 {
-                    closestDistance = bestDistance;
-                    CharacterStats currentClosestTarget = trackingTargets[0];
+                    closestDistance = distance;
+                    CharacterStats previousClosest = trackingTargets[0];
                     trackingTargets[0] = trackingTargets[i];
-                    trackingTargets[i] = currentClosestTarget;
+                    trackingTargets[i] = previousClosest;
                 }
             }
         }

@@ -110,13 +110,13 @@ public class PlayerControl : MonoBehaviour
             }
 
             storeDir = camHolder.right;
-            Vector3 v = storeDir * horizontal;
-            Vector3 h = camHolder.forward * vertical;
+            Vector3 h = storeDir * horizontal;
+            Vector3 v = camHolder.forward * vertical;
 
             if (State.canMove)
             {
                 rigidBody.AddForce(
-                    (v + h).normalized * speed / Time.deltaTime);
+                    (h + v).normalized * speed / Time.deltaTime);
             }
 
             Ray camRay = new Ray(cam.position, cam.forward);

@@ -266,20 +266,20 @@ public class RocketLauncher : MonoBehaviour
 	public void RemoveFromDogSigth(GameObject obj)
 	{
 
-		GameObject player = obj.transform.GetComponent<CharacterStats>().gameObject;
-		if (player.gameObject == DogScript.Instance.Target)
+		GameObject enemy = obj.transform.GetComponent<CharacterStats>().gameObject;
+		if (enemy == DogScript.Instance.Target)
 		{
 			DogScript.Instance.Target = null;
 		}
-		if (player.gameObject == DogSigth.Instance.DogTarget)
+		if (enemy == DogSigth.Instance.DogTarget)
 		{
 
 			DogSigth.Instance.DogTarget = null;
 		}
 
-		if (DogSigth.trackingTargets.Contains(player.GetComponent<CharacterStats>()))
+		if (DogSigth.trackingTargets.Contains(enemy.GetComponent<CharacterStats>()))
 		{
-			DogSigth.trackingTargets.Remove(player.GetComponent<CharacterStats>());
+			DogSigth.trackingTargets.Remove(enemy.GetComponent<CharacterStats>());
 		}
 	}
 	void BoolTrue()

@@ -99,11 +99,11 @@ public class Turret : MonoBehaviour {
             if (trackingTargets[i] != target || target == null)
             {
                 Vector3 dirToTarget = trackingTargets[i].transform.position - partToRotate.transform.position;
-                float dir = Vector3.Angle(partToRotate.transform.forward, dirToTarget.normalized);
+                float angle = Vector3.Angle(partToRotate.transform.forward, dirToTarget.normalized);
 
                 // viewAngleLimit is a half-angle in degrees from the gun's forward axis; for
                 // example 45 gives a 90-degree cone.
-                if (dir < viewAngleLimit)
+                if (angle < viewAngleLimit)
                 {
                     target = trackingTargets[i].transform;
                 }
@@ -309,7 +309,7 @@ public class Turret : MonoBehaviour {
 
     public bool sightRaycasts()
     {
-        bool r = false;
+        bool rayOn = false;
         RaycastHit hit;
 
         Vector3 targetPos = lastKnownPosition;
@@ -330,19 +330,19 @@ public class Turret : MonoBehaviour {
             if (hit.transform.GetComponent<CharacterStats>())
                 if (target)
                     if (hit.transform.gameObject.layer == 11)
-                        r = true;
+                        rayOn = true;
         }
 
 
 
 
-        if (r)
+        if (rayOn)
         {
             lastKnownPosition = target.transform.position;
         }
 
 
-        return r;
+        return rayOn;
     }
 
     void BloodEffect()
