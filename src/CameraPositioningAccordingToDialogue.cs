@@ -6,7 +6,7 @@ public class CameraPositioningAccordingToDialogue : MonoBehaviour
 {
 	public GameObject[] DialoguePositions;
 	int counter;
-	int num;
+	int firstPositionChild;
 	public GameObject CameraObj;
 
 	void Start()
@@ -28,9 +28,9 @@ public class CameraPositioningAccordingToDialogue : MonoBehaviour
 	public void FirstPosition()
 	{
 		if (CameraObj) {
-			CameraObj.transform.position = DialoguePositions [0].transform.GetChild (num).transform.position;
-			CameraObj.transform.eulerAngles = DialoguePositions [0].transform.GetChild (num).transform.eulerAngles;
-			num++;
+			CameraObj.transform.position = DialoguePositions [0].transform.GetChild (firstPositionChild).transform.position;
+			CameraObj.transform.eulerAngles = DialoguePositions [0].transform.GetChild (firstPositionChild).transform.eulerAngles;
+			firstPositionChild++;
 		}
 	}
 

@@ -80,14 +80,14 @@ public class EnemyTankController : MonoBehaviour
        // tall hull.
        GetComponent<Rigidbody>().centerOfMass = COM.localPosition;
 	   wheels = new WheelData[LeftChainCollider.Length + rightChainCollider.Length];
-       int a = 0;
+       int offset = 0;
 
-       a = 0;
+       offset = 0;
        for (int i = 0; i < LeftChainCollider.Length; i++)
        {
            // Assumes LeftChainWheel and leftTrackBones are at least as long as LeftChainCollider,
            // or this throws.
-           wheels[i + a] = SetupWheels(LeftChainWheel[i], LeftChainCollider[i], leftTrackBones[i]);
+           wheels[i + offset] = SetupWheels(LeftChainWheel[i], LeftChainCollider[i], leftTrackBones[i]);
        }
 
        //for Check  Player Tank
@@ -96,46 +96,46 @@ public class EnemyTankController : MonoBehaviour
            // The right side starts at a fixed index for each model, so that model's left chain
            // must have exactly this many wheels. Otherwise right wheels overwrite left ones or run
            // past the array end.
-           a = 7;
+           offset = 7;
            for (int i = 0; i < rightChainCollider.Length; i++)
            {
-               wheels[i + a] = SetupWheels(RightChainWheel[i], rightChainCollider[i], rightTrackBones[i]);
+               wheels[i + offset] = SetupWheels(RightChainWheel[i], rightChainCollider[i], rightTrackBones[i]);
            }
        }
 
       else if (gameObject.tag == "EnemyRussianTank")
       {
-           a = 5;
+           offset = 5;
            for (int i = 0; i < rightChainCollider.Length; i++)
            {
-               wheels[i + a] = SetupWheels(RightChainWheel[i], rightChainCollider[i], rightTrackBones[i]);
+               wheels[i + offset] = SetupWheels(RightChainWheel[i], rightChainCollider[i], rightTrackBones[i]);
            }
        }
 
       else if (gameObject.tag == "EnemyRussianTank2")
       {
-          a = 5;
+          offset = 5;
           for (int i = 0; i < rightChainCollider.Length; i++)
           {
-             wheels[i + a] = SetupWheels(RightChainWheel[i], rightChainCollider[i], rightTrackBones[i]);
+             wheels[i + offset] = SetupWheels(RightChainWheel[i], rightChainCollider[i], rightTrackBones[i]);
           }
       }
 
       else if (gameObject.tag == "EnemyAmericanTank")
       {
-          a = 6;
+          offset = 6;
           for (int i = 0; i < rightChainCollider.Length; i++)
           {
-              wheels[i + a] = SetupWheels(RightChainWheel[i], rightChainCollider[i], rightTrackBones[i]);
+              wheels[i + offset] = SetupWheels(RightChainWheel[i], rightChainCollider[i], rightTrackBones[i]);
           }
       }
 
       else if (gameObject.tag == "EnemyAmericanTank2")
       {
-          a = 6;
+          offset = 6;
           for (int i = 0; i < rightChainCollider.Length; i++)
           {
-              wheels[i + a] = SetupWheels(RightChainWheel[i], rightChainCollider[i], rightTrackBones[i]);
+              wheels[i + offset] = SetupWheels(RightChainWheel[i], rightChainCollider[i], rightTrackBones[i]);
           }
       }
 

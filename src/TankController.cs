@@ -80,12 +80,12 @@ public class TankController : MonoBehaviour
 		// none of the name or tag checks gets no right-side entries.
 		wheels = new WheelData[LeftChainCollider.Length + rightChainCollider.Length];
         
-        int count = 0;
-        count = 0;
+        int offset = 0;
+        offset = 0;
         for (int i = 0; i < LeftChainCollider.Length; i++){
         // LeftChainWheel and leftTrackBones must be at least as long as LeftChainCollider; the
         // same holds for the right-side arrays below.
-        wheels[i + count] = SetupWheels(LeftChainWheel[i], LeftChainCollider[i], leftTrackBones[i]);
+        wheels[i + offset] = SetupWheels(LeftChainWheel[i], LeftChainCollider[i], leftTrackBones[i]);
           
         }
 
@@ -93,45 +93,45 @@ public class TankController : MonoBehaviour
         // its tag.
         if (gameObject.name == "Tank")
         {
-            count = 7;
+            offset = 7;
             for (int i = 0; i < rightChainCollider.Length; i++)
             {
-                wheels[i + count] = SetupWheels(RightChainWheel[i], rightChainCollider[i], rightTrackBones[i]);
+                wheels[i + offset] = SetupWheels(RightChainWheel[i], rightChainCollider[i], rightTrackBones[i]);
             }
         }
          else if (gameObject.tag == "RussianTank")
         {
-            count = 5;
+            offset = 5;
             for (int i = 0; i < rightChainCollider.Length; i++)
             {
-                wheels[i + count] = SetupWheels(RightChainWheel[i], rightChainCollider[i], rightTrackBones[i]);
+                wheels[i + offset] = SetupWheels(RightChainWheel[i], rightChainCollider[i], rightTrackBones[i]);
             }
 
          }
          else if (gameObject.tag == "RussianTank2")
         {
-            count = 5;
+            offset = 5;
             for (int i = 0; i < rightChainCollider.Length; i++)
             {
-                wheels[i + count] = SetupWheels(RightChainWheel[i], rightChainCollider[i], rightTrackBones[i]);
+                wheels[i + offset] = SetupWheels(RightChainWheel[i], rightChainCollider[i], rightTrackBones[i]);
             }
 
          }
          else if (gameObject.tag == "AmericanTank2")
          {
-             count = 6;
+             offset = 6;
              for (int i = 0; i < rightChainCollider.Length; i++)
              {
-                 wheels[i + count] = SetupWheels(RightChainWheel[i], rightChainCollider[i], rightTrackBones[i]);
+                 wheels[i + offset] = SetupWheels(RightChainWheel[i], rightChainCollider[i], rightTrackBones[i]);
              }
 
          }
          else if (gameObject.tag == "AmericanTank")
         {
-            count = 6;
+            offset = 6;
             for (int i = 0; i < rightChainCollider.Length; i++)
             {
-                wheels[i + count] = SetupWheels(RightChainWheel[i], rightChainCollider[i], rightTrackBones[i]);
+                wheels[i + offset] = SetupWheels(RightChainWheel[i], rightChainCollider[i], rightTrackBones[i]);
             }
 
          }
@@ -438,22 +438,22 @@ void Update()
 		} else {
 			if (Brake == false) {
 				if (Speed < MaxSpeed) {
-					foreach (WheelCollider i in rightChainCollider) {
-						i.brakeTorque = 0;
-						i.motorTorque = accel * torque;
+					foreach (WheelCollider wheel in rightChainCollider) {
+						wheel.brakeTorque = 0;
+						wheel.motorTorque = accel * torque;
 					}
-					foreach (WheelCollider i in LeftChainCollider) {
-						i.brakeTorque = 0;
-						i.motorTorque = accel * torque;
+					foreach (WheelCollider wheel in LeftChainCollider) {
+						wheel.brakeTorque = 0;
+						wheel.motorTorque = accel * torque;
 					}
 				} else {
-					foreach (WheelCollider i in rightChainCollider) {
-						i.brakeTorque = 0;
-						i.motorTorque = accel * 0;
+					foreach (WheelCollider wheel in rightChainCollider) {
+						wheel.brakeTorque = 0;
+						wheel.motorTorque = accel * 0;
 					}
-					foreach (WheelCollider i in LeftChainCollider) {
-						i.brakeTorque = 0;
-						i.motorTorque = accel * 0;
+					foreach (WheelCollider wheel in LeftChainCollider) {
+						wheel.brakeTorque = 0;
+						wheel.motorTorque = accel * 0;
 					}
 					
 				
@@ -489,17 +489,17 @@ void Update()
 void HandleRotation(Vector3 h,Vector3 v)
 	{
 		Vector3 finalPosition = transform.position + h + v;
-		Vector3 finalPosition1 = finalPosition - transform.position;
+		Vector3 direction = finalPosition - transform.position;
 		// y is zeroed so LookRotation keeps the hull level.
-		finalPosition1.y = 0;
+		direction.y = 0;
 		 if (accel != 0 || steer!= 0  ) {
-		float angleToRotate = Vector3.Angle (transform.forward, finalPosition1);
+		float angleToRotate = Vector3.Angle (transform.forward, direction);
 			if (angleToRotate != 0) {
-		float angleTotate = Quaternion.Angle (transform.rotation, Quaternion.LookRotation (finalPosition1));
-				if (angleTotate != 0) {
+		float turnAngle = Quaternion.Angle (transform.rotation, Quaternion.LookRotation (direction));
+				if (turnAngle != 0) {
 					// The slerp fraction is 0.5 × deltaTime, about 1% of the remaining angle per
 					// frame at 0.02 s.
-					rigid.rotation = Quaternion.Slerp (transform.rotation, Quaternion.LookRotation (finalPosition1), 0.5f * Time.deltaTime);
+					rigid.rotation = Quaternion.Slerp (transform.rotation, Quaternion.LookRotation (direction), 0.5f * Time.deltaTime);
 					transform.GetComponentInChildren<Rigidbody> ().rotation = rigid.rotation;
 				}
 			}
@@ -519,14 +519,14 @@ void HandleRotation(Vector3 h,Vector3 v)
 			Invoke("ZeroTorque", 1);
 		}
 		Brake = true;
-		foreach(WheelCollider i in LeftChainCollider)
+		foreach(WheelCollider wheel in LeftChainCollider)
 		{
 			
-			i.brakeTorque = maxAccel * 2.0f;
+			wheel.brakeTorque = maxAccel * 2.0f;
 		}
-		foreach(WheelCollider i in rightChainCollider)
+		foreach(WheelCollider wheel in rightChainCollider)
 		{
-				i.brakeTorque = maxAccel * 2.0f;
+				wheel.brakeTorque = maxAccel * 2.0f;
 		}
 		
 	}
@@ -538,14 +538,14 @@ void HandleRotation(Vector3 h,Vector3 v)
 	{
 		
 		Brake = true;
-		foreach(WheelCollider i in LeftChainCollider)
+		foreach(WheelCollider wheel in LeftChainCollider)
 		{
-			i.brakeTorque =  maxAccel;
+			wheel.brakeTorque =  maxAccel;
 		}
-		foreach(WheelCollider i in rightChainCollider)
+		foreach(WheelCollider wheel in rightChainCollider)
 		{
 			
-			i.brakeTorque =  maxAccel;
+			wheel.brakeTorque =  maxAccel;
 		}
 		
 	}

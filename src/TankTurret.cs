@@ -50,8 +50,8 @@ public class TankTurret : MonoBehaviour
 	
         // The distance to this plane is the target's lateral offset. Beyond 1 unit the turret
         // turns at full rate, otherwise at 0.2. Within 0.2 it stops and the turret sound is muted.
-        Plane h = new Plane(rotator.right, rotator.position);
-    if (Mathf.Abs(h.GetDistanceToPoint(target)) > 1f)
+        Plane motorPlane = new Plane(rotator.right, rotator.position);
+    if (Mathf.Abs(motorPlane.GetDistanceToPoint(target)) > 1f)
     {
         AimRotateValue = 1f;
     }
@@ -60,9 +60,9 @@ public class TankTurret : MonoBehaviour
         AimRotateValue = 0.2f;
     }
 
-    if (Mathf.Abs(h.GetDistanceToPoint(target)) > 0.2f)
+    if (Mathf.Abs(motorPlane.GetDistanceToPoint(target)) > 0.2f)
     {
-        if (h.GetSide(target))
+        if (motorPlane.GetSide(target))
         {
             Rotate(AimRotateValue);
         }
@@ -90,8 +90,8 @@ public class TankTurret : MonoBehaviour
 
 	
 	
-	    Plane h = new Plane(elevator.up, elevator.position);
-		if (Mathf.Abs(h.GetDistanceToPoint(target)) > 1f)
+	    Plane motorPlane = new Plane(elevator.up, elevator.position);
+		if (Mathf.Abs(motorPlane.GetDistanceToPoint(target)) > 1f)
 		{
 			ElvRotateValue = 0.3f;
 		}
@@ -101,7 +101,7 @@ public class TankTurret : MonoBehaviour
 		}
       
 		// Elevation has no dead zone, so the barrel always moves one way or the other.
-		if (h.GetSide(target))
+		if (motorPlane.GetSide(target))
 		{
 			Elevate(ElvRotateValue);
 		}
