@@ -2,8 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 15 to 18 on the shared level layout: camera, auto-aim, jump and get up, slow
-/// motion.</summary>
+/// <summary>The shared level layout's camera, auto-aim, jump and get up, and slow motion.</summary>
 public class CameraAndMoveTests : EngineTest
 {
     readonly LevelRig rig;

@@ -7,7 +7,7 @@ using UnityEngine.AI;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 11 and 12: the opening dialogue and the tutorial it starts.</summary>
+/// <summary>The opening dialogue and the tutorial it starts.</summary>
 public class DialogueTests : EngineTest
 {
     LevelRig rig;

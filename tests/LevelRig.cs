@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// The level scene's shared objects as the scene lays them out: ground, the player with the
 /// components OptimizeCode drives, two weapons (a pistol "Colt" and a rifle "Thompson"), the orbit
 /// camera, the on-screen buttons, the dog with its sight, the auto-aim sight and the sound helpers.
-/// Tests add what their job needs and then call EngineHost.Begin or Step.
+/// Tests add what they need and then call EngineHost.Begin or Step.
 /// </summary>
 public class LevelRig
 {

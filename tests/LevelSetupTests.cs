@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 10: TempGameManager builds the chosen level from "LevelSelected" in Awake.</summary>
+/// <summary>TempGameManager builds the chosen level from "LevelSelected" in Awake.</summary>
 public class LevelSetupTests : EngineTest
 {
     TempGameManager manager;

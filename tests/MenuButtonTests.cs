@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Menu scene jobs 6-9: difficulty and level start, settings, menu buttons, the old stage
+/// <summary>Menu scene: difficulty and level start, settings, menu buttons, the old stage
 /// picker.</summary>
 public class MenuButtonTests : EngineTest
 {

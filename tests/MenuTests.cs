@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Menu scene jobs 1-5: loading screen, panel transitions, chapter carousel, choosing a
+/// <summary>Menu scene: loading screen, panel transitions, chapter carousel, choosing a
 /// chapter, weapon choice. Each test lays out the menu canvas as the scene does.</summary>
 public class MenuTests : EngineTest
 {

@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 13: OptimizeCode drives input, movement, states and pickups of the player.</summary>
+/// <summary>OptimizeCode drives input, movement, states and pickups of the player.</summary>
 public class PlayerInputTests : EngineTest
 {
     static Sprite JumpSprite(LevelRig rig) => rig.Buttons.JumpButtonObj.GetComponent<Image>().sprite;

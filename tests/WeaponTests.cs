@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 14: weapons and shooting on the shared level layout.</summary>
+/// <summary>Weapons and shooting on the shared level layout.</summary>
 public class WeaponTests : EngineTest
 {
     LevelRig rig;
