@@ -5,7 +5,7 @@ public class PointsCollection : MonoBehaviour
 	public GameObject[] Points;
 	public static GameObject Object = null;
 
-	public static int Index = new int();
+	public static int Index = 0;
 	public static bool Brake = false;
 	
 	/// <summary>
