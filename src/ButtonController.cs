@@ -154,7 +154,7 @@ public class ButtonController : MonoBehaviour {
             else
             {
                 ZoomButtonObj.GetComponent<Image>().sprite = ZoomIn;
-                CameraObj.transform.parent.transform.localPosition = new Vector3(0, 0, 0);
+                CameraObj.transform.parent.transform.localPosition = Vector3.zero;
                 CameraZoomCollider.gameObject.SetActive(false);
 
                 Zoom = false;
@@ -163,27 +163,27 @@ public class ButtonController : MonoBehaviour {
     }
     public void AmmoPickup()
     {
-        for (int i = 0; i < WeaponManager.Instance.GetComponent<WeaponManager>().AvailableWeapons.Count; i++)
+        for (int i = 0; i < WeaponManager.Instance.AvailableWeapons.Count; i++)
         {
-            int BulletInClip = WeaponManager.Instance.GetComponent<WeaponManager>().AvailableWeapons[i].weaponStats.maxBullets;
-            int TotalAmmo = WeaponManager.Instance.GetComponent<WeaponManager>().AvailableWeapons[i].maxAmmo;
-            if (WeaponManager.Instance.GetComponent<WeaponManager>().AvailableWeapons[i].weaponID != "Bozoka")
+            int BulletInClip = WeaponManager.Instance.AvailableWeapons[i].weaponStats.maxBullets;
+            int TotalAmmo = WeaponManager.Instance.AvailableWeapons[i].maxAmmo;
+            if (WeaponManager.Instance.AvailableWeapons[i].weaponID != "Bozoka")
             {
-                WeaponManager.Instance.GetComponent<WeaponManager>().AvailableWeapons[i].weaponStats.curBullets = BulletInClip;
-                WeaponManager.Instance.GetComponent<WeaponManager>().AvailableWeapons[i].carryingAmmo = TotalAmmo;
+                WeaponManager.Instance.AvailableWeapons[i].weaponStats.curBullets = BulletInClip;
+                WeaponManager.Instance.AvailableWeapons[i].carryingAmmo = TotalAmmo;
             }
-            else if (WeaponManager.Instance.GetComponent<WeaponManager>().AvailableWeapons[i].weaponID == "Bozoka")
+            else if (WeaponManager.Instance.AvailableWeapons[i].weaponID == "Bozoka")
             {
                 // The "Bozoka" weapon always gets exactly one round loaded and one carried, and
                 // its model is shown again.
-                WeaponManager.Instance.GetComponent<WeaponManager>().AvailableWeapons[i].weaponStats.curBullets = 1;
-                WeaponManager.Instance.GetComponent<WeaponManager>().AvailableWeapons[i].carryingAmmo = 1;
+                WeaponManager.Instance.AvailableWeapons[i].weaponStats.curBullets = 1;
+                WeaponManager.Instance.AvailableWeapons[i].carryingAmmo = 1;
 
                 HandleShooting.Instance.RPGModel.gameObject.SetActive(true);
             }
         }
         // Updates the ammo display once, after every weapon has been refilled.
-        WeaponManager.Instance.GetComponent<WeaponManager>().UpdateCanvasBullets();
+        WeaponManager.Instance.UpdateCanvasBullets();
     }
     public void NextButton()
     {
@@ -324,20 +324,20 @@ public class ButtonController : MonoBehaviour {
     public void RemoveFromDogSigth(GameObject obj)
     {
         // obj must carry a CharacterStats, or the GetComponent result is null and this throws.
-        GameObject targetScript = obj.transform.GetComponent<CharacterStats>().gameObject;
+        GameObject enemy = obj.transform.GetComponent<CharacterStats>().gameObject;
 
-        if (targetScript.gameObject == DogScript.Instance.Target)
+        if (enemy == DogScript.Instance.Target)
         {
             DogScript.Instance.Target = null;
         }
-        if (targetScript.gameObject == DogSigth.Instance.DogTarget)
+        if (enemy == DogSigth.Instance.DogTarget)
         {
             DogSigth.Instance.DogTarget = null;
         }
         // The dog's tracking list is static, so removal affects every DogSigth.
-        if (DogSigth.trackingTargets.Contains(targetScript.GetComponent<CharacterStats>()))
+        if (DogSigth.trackingTargets.Contains(enemy.GetComponent<CharacterStats>()))
         {
-            DogSigth.trackingTargets.Remove(targetScript.GetComponent<CharacterStats>());
+            DogSigth.trackingTargets.Remove(enemy.GetComponent<CharacterStats>());
         }
     }
     public void SettingSlider()
@@ -398,7 +398,7 @@ public class ButtonController : MonoBehaviour {
             // back.
             if (Zoom)
             {
-                CameraObj.transform.parent.transform.localPosition = new Vector3(0, 0, 0);
+                CameraObj.transform.parent.transform.localPosition = Vector3.zero;
                 CameraZoomCollider.gameObject.SetActive(false);
             }
 
@@ -428,9 +428,8 @@ public class ButtonController : MonoBehaviour {
     {
         // The charge count lives only in the child Text label. int.Parse throws if the label is
         // not a whole number.
-        string i = TimeButtonObj.transform.GetChild(0).GetComponent<Text>().text;
-        int b = int.Parse(i);
-        if (b > 0)
+        int charges = int.Parse(TimeButtonObj.transform.GetChild(0).GetComponent<Text>().text);
+        if (charges > 0)
         {
             if (!TimeSlow)
             {
@@ -443,8 +442,8 @@ public class ButtonController : MonoBehaviour {
 
                 // One charge is used only when slow motion starts; ending it early gives nothing
                 // back.
-                b -= 1;
-                TimeButtonObj.transform.GetChild(0).GetComponent<Text>().text = b.ToString();
+                charges -= 1;
+                TimeButtonObj.transform.GetChild(0).GetComponent<Text>().text = charges.ToString();
                 TImeSlowButtonPressed = true;
                 TimeSlowFunction();
             }
@@ -488,7 +487,7 @@ public class ButtonController : MonoBehaviour {
         CameraObj.GetComponent<CameraFilterPack_Blur_Bloom>().enabled = false;
         SlowMotionSoundEffect.Instance.SlowEnd();
         Time.timeScale = 1;
-        AnimationControl.Instance.anim.speed = 1; ;
+        AnimationControl.Instance.anim.speed = 1;
         TimeSlow = false;
         GettingAllTheAudioclips.Instance.EffectSound();
     }

@@ -73,7 +73,7 @@ public class PlayerAutoTargetSight : MonoBehaviour
                 CursorObj.gameObject.SetActive(false);
                 AutoTargetObj = target;
                 TargetCursor.gameObject.SetActive(true);
-                TargetCursor.transform.position = AutoTargetObj.transform.gameObject.transform.position + new Vector3(0, 1, 0);
+                TargetCursor.transform.position = AutoTargetObj.transform.position + Vector3.up;
                 // Parenting makes the cursor follow the target between frames; it must be
                 // unparented before the target is destroyed or disabled, which OutOfSight and
                 // DisableAutoTarget do.
@@ -118,14 +118,14 @@ public class PlayerAutoTargetSight : MonoBehaviour
             for (int i = 1; i < trackingTargets.Count; i++)
             {
 
-                float bestDistance = Vector3.Distance(trackingTargets[i].transform.position, PlayerControl.Instance.transform.position);
+                float distance = Vector3.Distance(trackingTargets[i].transform.position, PlayerControl.Instance.transform.position);
 
-                if (closestDistance > bestDistance)
+                if (closestDistance > distance)
                 {
-                    closestDistance = bestDistance;
-                    CharacterStats currentClosestTarget = trackingTargets[0];
+                    closestDistance = distance;
+                    CharacterStats previousClosest = trackingTargets[0];
                     trackingTargets[0] = trackingTargets[i];
-                    trackingTargets[i] = currentClosestTarget;
+                    trackingTargets[i] = previousClosest;
                 }
             }
         }

@@ -99,11 +99,11 @@ public class Turret : MonoBehaviour {
             if (trackingTargets[i] != target || target == null)
             {
                 Vector3 dirToTarget = trackingTargets[i].transform.position - partToRotate.transform.position;
-                float dir = Vector3.Angle(partToRotate.transform.forward, dirToTarget.normalized);
+                float angle = Vector3.Angle(partToRotate.transform.forward, dirToTarget.normalized);
 
                 // viewAngleLimit is a half-angle in degrees from the gun's forward axis; for
                 // example 45 gives a 90-degree cone.
-                if (dir < viewAngleLimit)
+                if (angle < viewAngleLimit)
                 {
                     target = trackingTargets[i].transform;
                 }
@@ -222,7 +222,7 @@ public class Turret : MonoBehaviour {
 
             if (gameObject.tag == "Flak88" && ExplosionParticle != null)
             {
-                GameObject GO = (GameObject)Instantiate(ExplosionParticle, hit[i].point, hit[i].transform.rotation);
+                Instantiate(ExplosionParticle, hit[i].point, hit[i].transform.rotation);
 
             }
 
@@ -309,7 +309,7 @@ public class Turret : MonoBehaviour {
 
     public bool sightRaycasts()
     {
-        bool r = false;
+        bool rayOn = false;
         RaycastHit hit;
 
         Vector3 targetPos = lastKnownPosition;
@@ -325,24 +325,24 @@ public class Turret : MonoBehaviour {
 
         // The extra up vector lifts the ray above the target's pivot; the hit only counts when it
         // is a CharacterStats on layer 11 that the mask allows.
-        if (Physics.Raycast(gunPosition, targetDir + Vector3.up, out hit, Mathf.Infinity, (int)layer))
+        if (Physics.Raycast(gunPosition, targetDir + Vector3.up, out hit, Mathf.Infinity, layer))
         {
             if (hit.transform.GetComponent<CharacterStats>())
                 if (target)
                     if (hit.transform.gameObject.layer == 11)
-                        r = true;
+                        rayOn = true;
         }
 
 
 
 
-        if (r)
+        if (rayOn)
         {
             lastKnownPosition = target.transform.position;
         }
 
 
-        return r;
+        return rayOn;
     }
 
     void BloodEffect()
